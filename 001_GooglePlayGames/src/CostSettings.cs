@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// This class declares no members.
+/// </summary>
+public class CostSettings : MonoBehaviour {
+}
