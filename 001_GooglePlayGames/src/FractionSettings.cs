@@ -1,8 +1,6 @@
 using UnityEngine;
-using Vectrosity;
 using System.Collections.Generic;
 using System;
-using Mono.Xml;
 
 public class FractionSettings : MonoBehaviour 
 {

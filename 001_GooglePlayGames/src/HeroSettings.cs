@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Game true marks a battle copy that pushes saved stats onto its unit components; false is the

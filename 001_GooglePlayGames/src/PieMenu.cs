@@ -36,6 +36,7 @@ public class PieMenu : MonoBehaviour {
 					if (hit.transform == transform) {
 						UIB.target = transform;
 						Panels.SetActive(true);
+						PieMenuManager.Instance.Show(this);
 	                }
 					else  {
 						Panels.SetActive(false);

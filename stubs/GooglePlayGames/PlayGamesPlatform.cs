@@ -1,0 +1,19 @@
+// Stand-in for the Google Play Games plug-in's PlayGamesPlatform: activating it makes it the social platform (see Social).
+namespace GooglePlayGames
+{
+	public class PlayGamesPlatform
+	{
+		static PlayGamesPlatform instance;
+
+		public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform()); } }
+
+		/// <summary>True once Activate has been called.</summary>
+		public static bool activated { get; private set; }
+
+		public static PlayGamesPlatform Activate()
+		{
+			activated = true;
+			return Instance;
+		}
+	}
+}

@@ -1,0 +1,30 @@
+// Stand-in for the SoundManager plug-in: no audio here; each sound effect played is logged by name, the music volume is kept.
+using System;
+using UnityEngine;
+
+public class SoundManager : MonoBehaviour
+{
+	/// <summary>The name of the last sound effect played, or null.</summary>
+	public static string lastSFX { get; private set; }
+	public static float volumeMusic { get; private set; } = 1f;
+
+	public static void PlaySFX(string clipName)
+	{
+		lastSFX = clipName;
+		Debug.Log("SFX " + clipName);
+	}
+
+	public static void PlaySFX(string clipName, bool looping, float delay, float volume, float pitch, Vector3 location)
+	{
+		PlaySFX(clipName);
+	}
+
+	/// <summary>duckingSetting is the game's SoundDuckingSetting (the game defines that enum, so it comes in as Enum).</summary>
+	public static void PlaySFX(string clipName, bool looping, float delay, float volume, float pitch, Vector3 location,
+		Action runOnEndFunction, Enum duckingSetting, float duckVolume, float duckPitch)
+	{
+		PlaySFX(clipName);
+	}
+
+	public static void SetVolumeMusic(float volume) { volumeMusic = Mathf.Clamp01(volume); }
+}

@@ -1,0 +1,303 @@
+// Stand-in for UnityEngine's cameras, renderers, materials, text, particles, animation and sound
+// components, textures and the script attributes. Camera does its screen/world arithmetic; the others
+// keep their state and draw, play or sound nothing.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	/// <summary>A camera placed by its transform (scale ignored). Screen points are pixels from the bottom-left
+	/// corner of the screen; the camera sees pixelRect, by default the whole Screen.width x Screen.height.</summary>
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public bool orthographic;
+		public float orthographicSize = 5f;
+		public float nearClipPlane = 0.3f;
+		public int cullingMask = -1;
+		/// <summary>The part of the screen the camera draws to, in fractions of the screen (0..1).</summary>
+		public Rect rect = new Rect(0f, 0f, 1f, 1f);
+
+		public Rect pixelRect
+		{
+			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
+			set
+			{
+				float w = Math.Max(Screen.width, 1), h = Math.Max(Screen.height, 1);
+				rect = new Rect(value.x / w, value.y / h, value.width / w, value.height / h);
+			}
+		}
+		public float pixelWidth { get { return pixelRect.width; } }
+		public float pixelHeight { get { return pixelRect.height; } }
+		public float aspect { get { var r = pixelRect; return r.height > 0f ? r.width / r.height : 1f; } }
+
+		/// <summary>The first active, enabled camera whose GameObject is tagged "MainCamera".</summary>
+		public static Camera main
+		{
+			get
+			{
+				foreach (var g in Host.Objects())
+				{
+					if (g.tag != "MainCamera" || !g.activeInHierarchy) continue;
+					var c = g.components.OfType<Camera>().FirstOrDefault(x => !x.destroyed && x.isEnabled);
+					if (c != null) return c;
+				}
+				return null;
+			}
+		}
+		public static Camera mainCamera { get { return main; } }
+
+		float TanHalf { get { return (float)Math.Tan(fieldOfView * Math.PI / 360.0); } }
+
+		/// <summary>The ray from the near plane through a screen point (its z is ignored).</summary>
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			var r = pixelRect;
+			float nx = r.width > 0f ? (position.x - r.x) / r.width * 2f - 1f : 0f;
+			float ny = r.height > 0f ? (position.y - r.y) / r.height * 2f - 1f : 0f;
+			var t = transform;
+			var rot = t.rotation;
+			if (orthographic)
+			{
+				var local = new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, nearClipPlane);
+				return new Ray(t.position + rot * local, rot * Vector3.forward);
+			}
+			var dir = new Vector3(nx * TanHalf * aspect, ny * TanHalf, 1f);
+			return new Ray(t.position + rot * (dir * nearClipPlane), rot * dir);
+		}
+
+		/// <summary>Screen pixels of a world point; z is its distance in front of the camera.</summary>
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			var r = pixelRect;
+			var t = transform;
+			var local = Quaternion.Inverse(t.rotation) * (position - t.position);
+			float nx, ny;
+			if (orthographic)
+			{
+				nx = local.x / (orthographicSize * aspect);
+				ny = local.y / orthographicSize;
+			}
+			else
+			{
+				nx = local.x / (local.z * TanHalf * aspect);
+				ny = local.y / (local.z * TanHalf);
+			}
+			return new Vector3(r.x + (nx + 1f) / 2f * r.width, r.y + (ny + 1f) / 2f * r.height, local.z);
+		}
+	}
+
+	public class Renderer : Component
+	{
+		bool on = true;
+		Material current;
+		public bool enabled { get { return on; } set { on = value; } }
+		/// <summary>The material (not copied per renderer: the assigned one is given back).</summary>
+		public Material material
+		{
+			get { return current ?? (current = new Material("Default-Material")); }
+			set { current = value; }
+		}
+		public Material sharedMaterial { get { return current; } set { current = value; } }
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class LineRenderer : Renderer
+	{
+		Vector3[] positions = new Vector3[0];
+		public void SetVertexCount(int count) { Array.Resize(ref positions, Math.Max(count, 0)); }
+		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+	}
+
+	public class Shader : Object
+	{
+		internal Shader(string name) { objectName = name; }
+	}
+
+	/// <summary>A material keeps its shader and named colors; color is the "_Color" one.</summary>
+	public class Material : Object
+	{
+		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		public Shader shader;
+
+		/// <summary>From shader source text (its name is the one after "Shader"), or a plain shader name.</summary>
+		public Material(string contents)
+		{
+			var name = contents ?? "";
+			var m = System.Text.RegularExpressions.Regex.Match(name, "Shader\\s*\"([^\"]*)\"");
+			if (m.Success) name = m.Groups[1].Value;
+			shader = new Shader(name);
+			objectName = name;
+		}
+		public Material(Shader shader) { this.shader = shader; objectName = shader != null ? shader.name : ""; }
+		public Material(Material source)
+		{
+			shader = source.shader;
+			objectName = source.name;
+			foreach (var p in source.colors) colors[p.Key] = p.Value;
+		}
+
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
+		public Color GetColor(string propertyName) { return colors.TryGetValue(propertyName, out var c) ? c : Color.white; }
+		public bool SetPass(int pass) { return true; }
+	}
+
+	public class TextMesh : Component
+	{
+		public string text = "";
+		public Color color = Color.white;
+	}
+
+	public class GUIText : Behaviour
+	{
+		public string text = "";
+	}
+
+	public class ParticleEmitter : Component
+	{
+		/// <summary>Whether it emits on its own.</summary>
+		public bool emit = true;
+		/// <summary>Particles emitted by Emit calls so far (none move or die).</summary>
+		public int particleCount { get; private set; }
+		public void Emit() { particleCount++; }
+		public void Emit(int count) { particleCount += Math.Max(count, 0); }
+	}
+
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+	public class AnimationClip : Object
+	{
+		public float length;
+		public WrapMode wrapMode;
+	}
+
+	public class AnimationState
+	{
+		internal Animation owner;
+		public string name;
+		public AnimationClip clip;
+		public bool enabled;
+		public float weight;
+		public float speed = 1f;
+		public float time;
+		public int layer;
+		public WrapMode wrapMode;
+		public float length { get { return clip != null ? clip.length : 0f; } }
+	}
+
+	/// <summary>Clips by name, each with an AnimationState; playing only marks states as playing.</summary>
+	public class Animation : Behaviour, IEnumerable
+	{
+		List<AnimationState> own = new List<AnimationState>();
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+
+		// A copy made by Instantiate gets the same list: it then takes states of its own.
+		List<AnimationState> states
+		{
+			get
+			{
+				if (own.Any(s => s.owner != this))
+					own = own.Select(s => new AnimationState { owner = this, name = s.name, clip = s.clip, enabled = s.enabled, weight = s.weight,
+						speed = s.speed, time = s.time, layer = s.layer, wrapMode = s.wrapMode }).ToList();
+				return own;
+			}
+		}
+
+		/// <summary>The state of a clip by name, or null for an unknown name.</summary>
+		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
+		public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
+		public int GetClipCount() { return states.Count; }
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			states.RemoveAll(s => s.name == newName);
+			states.Add(new AnimationState { owner = this, name = newName, clip = clip, wrapMode = clip != null ? clip.wrapMode : WrapMode.Default });
+		}
+		public AnimationClip GetClip(string name) { var s = this[name]; return s != null ? s.clip : null; }
+
+		public bool isPlaying { get { return states.Any(s => s.enabled); } }
+		public bool IsPlaying(string name) { return states.Any(s => s.enabled && (s.name == name || (s.clip != null && s.clip.name == name))); }
+
+		public bool Play() { return Play(PlayMode.StopSameLayer); }
+		public bool Play(PlayMode mode)
+		{
+			if (clip == null) return false;
+			var s = states.FirstOrDefault(x => x.clip == clip);
+			if (s == null) { AddClip(clip, clip.name); s = this[clip.name]; }
+			Start(s, mode);
+			return true;
+		}
+		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
+		public bool Play(string animation, PlayMode mode)
+		{
+			var s = this[animation];
+			if (s == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
+			Start(s, mode);
+			return true;
+		}
+		public void CrossFade(string animation) { Play(animation, PlayMode.StopSameLayer); }
+		public void CrossFade(string animation, float fadeLength) { Play(animation, PlayMode.StopSameLayer); }
+		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
+
+		public void Stop() { foreach (var s in states) Halt(s); }
+		public void Stop(string name) { foreach (var s in states.Where(s => s.name == name)) Halt(s); }
+
+		void Start(AnimationState s, PlayMode mode)
+		{
+			foreach (var o in states)
+				if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) Halt(o);
+			s.enabled = true;
+			s.weight = 1f;
+		}
+		static void Halt(AnimationState s) { s.enabled = false; s.weight = 0f; s.time = 0f; }
+	}
+
+	public class AudioClip : Object { }
+
+	public class AudioSource : Behaviour
+	{
+		bool playing;
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		/// <summary>Set by Play, cleared by Stop (nothing sounds, nothing ends by itself).</summary>
+		public bool isPlaying { get { return playing; } }
+		public void Play() { playing = true; }
+		public void Stop() { playing = false; }
+	}
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class AddComponentMenu : Attribute
+	{
+		public AddComponentMenu(string menuName) { }
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute { }
+}
