@@ -90,6 +90,7 @@ void OnTriggerEnter (Collider other) {
 			Acq_Time_Text.color=Color.white;
 			
 			Invader = null;
+			obj = null;
 			Acq_Time_Show=Acq_Time;
 			Acq_Time_Text.text = Acq_Time_Show.ToString();
 			Acq_Time_Text.Commit();

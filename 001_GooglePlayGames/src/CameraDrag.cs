@@ -32,7 +32,7 @@ public class CameraDrag : MonoBehaviour
 			
 			case TouchPhase.Moved:
 				// We don't care whether the finger has moved or not, just create the translation
-				translate -= new Vector3(touch.deltaPosition.x / touchModifier * Time.deltaTime, 0, 0);
+				translate = -new Vector3(touch.deltaPosition.x / touchModifier * Time.deltaTime, 0, 0);
 			
 				// Move the camera
 				camera.transform.position += translate;

@@ -56,6 +56,7 @@ public class Capture_Build : MonoBehaviour {
         Acq_Time_Text.Commit();
         Rot.enabled = false;
         FriendlyUnit = false;
+        UnitsAll.DelBuild(gameObject, OffBuild == "Friend");
         OffBuild = "Neutral";
         CB.EventBuild.ECaptureEnemy_o.SetActive(false);
 

@@ -162,6 +162,7 @@ public class Clicker : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		targetPos();
 		if (Input.touchCount == 2)
 		{
 			if(Input.GetTouch(0).phase == TouchPhase.Moved)

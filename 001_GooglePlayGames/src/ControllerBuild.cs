@@ -225,6 +225,7 @@ public class ControllerBuild : MonoBehaviour {
         Capture.Time_Text.text = Capture.Time_Show.ToString() + "/" + Capture.Time;
         Capture.Time_Text.Commit();
         Capture.Rot.enabled = false;
+        UnitsAll.DelBuild(gameObject, proprietresses == "Friend");
         proprietresses = "Neutral";
         EventBuild.ECaptureEnemy_o.SetActive(false);
 
@@ -417,8 +418,6 @@ public class ControllerBuild : MonoBehaviour {
                             Fract.money += ResourceAmount;
                             Fract.SaveGame();
                         }
-                        ResourceCountNow -= ResourceAmount;
-                        SetResource();
                         break;
                     case "mineral":
                         if (proprietresses == "Friend")
@@ -426,8 +425,6 @@ public class ControllerBuild : MonoBehaviour {
                             Fract.mineral += ResourceAmount;
                             Fract.SaveGame();
                         }
-                        ResourceCountNow -= ResourceAmount;
-                        SetResource();
                         break;
                     case "technology":
                         if (proprietresses == "Friend")

@@ -503,7 +503,7 @@ public class GUIControlPanel : MonoBehaviour {
 		DWBuy.damage_text.text = (SIN.Cage*SIN.Damage).ToString();
 		DWBuy.atackrange_text.text = SIN.DistanceToTarget.ToString();
 		DWBuy.speed_text.text = AIF.moveSpeed.ToString();
-		DWBuy.PictUnit = armInfo_temp.Unit[ID].UnitsPict;
+		DWBuy.PictUnit.spriteId = armInfo_temp.Unit[ID].UnitsPict.spriteId;
 		
 		// The buy button carries the unit index in value_1, so its handler buys the same unit the
 		// panel shows.

@@ -93,9 +93,8 @@ public class LandPartSettings : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		// This reads "FirstStart", while SaveGame below writes "FirstStartGame". Only the "false"
-		// value of "FirstStart" loads saved state; any other value resets Now_* to the Base_*
-		// values.
+		// SaveGame below writes "FirstStart" as "false". Only that value loads saved state; any
+		// other value resets Now_* to the Base_* values.
 		if(PlayerPrefs.GetString ("FirstStart") == "false")
 		{
 			LoadGame ();
@@ -236,7 +235,7 @@ public class LandPartSettings : MonoBehaviour
 			PlayerPrefs.SetInt ("LPS_ID"+ID_Land.ToString()+"AtackEnemy", 0);
 		}
 		
-		PlayerPrefs.SetString ("FirstStartGame", "false");
+		PlayerPrefs.SetString ("FirstStart", "false");
 	}
 	
 	void LoadGame()

@@ -47,8 +47,10 @@ public class ManagerAtackBuildAI : MonoBehaviour {
 		count=0;
 		if(UnitsAll.BuildNeutral.Count>0 && UnitsAll.allUnitsListEnemy.Count>0) {
 				dist = 10000;
-				foreach (GameObject go in UnitsAll.allUnitsListEnemy) {
+				// A copy: units are spawned and killed during the waits; the dead are skipped.
+				foreach (GameObject go in UnitsAll.allUnitsListEnemy.ToArray()) {
 					yield return new WaitForSeconds (LevelStrong);
+					if(!go) continue;
 					dist = 10000;
 					foreach (GameObject GoBuild in UnitsAll.BuildNeutral) {
 						newDist = Vector3.Distance(go.transform.position, GoBuild.transform.position);

@@ -243,11 +243,9 @@ public class PlantToUnit : MonoBehaviour {
                         break;
                 }
                 Acq_Time_Show = Acq_Time_Show = Acq_Time;
-                // This runs before the subtraction, so the text lags one payout behind: after the
-                // first payout it still reads 1500/1500.
-                SetResource();
                 // Hangars subtract too, so they run out the same way mines do.
                 ResourceCountNow -= ResourceAmount;
+                SetResource();
             }
 
             // With 1500 and 10 per payout, a normal building goes after 150 payouts. A base

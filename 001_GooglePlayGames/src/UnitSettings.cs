@@ -250,7 +250,7 @@ public class UnitSettings : MonoBehaviour {
 
                 // Once the last wave has been sent, every enemy switches to attacking the player's
                 // base; the flag keeps it from re-pathing each step.
-                if ((WE.CountWave == WE.Wave.Length) && ZahvatBase == false)
+                if ((WE.CountWave == WE.SumCountWave - 1) && ZahvatBase == false)
                 {
                     ZahvatBase = true;
 

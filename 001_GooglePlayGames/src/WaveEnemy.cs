@@ -132,6 +132,8 @@ public class WaveEnemy : MonoBehaviour {
 				go=Instantiate(Wave[CountWave].Unit[i], new Vector3(TransX,-15,TransZ), Quaternion.identity) as GameObject;
 				go.GetComponent<UnitSettings>().FriendlyUnit=false;
 				go.GetComponent<UnitSettings>().DestroyInfoToArmy=false;
+				// Listed at once: its Start registers it only after this frame's win check.
+				UnitManagerScript.AddUnitSolder(go,false);
 			}
 				}
 				// Runs for every slot, null ones too, at the last position chosen. That is the

@@ -78,6 +78,7 @@ public class WorkBuildToNeutral : MonoBehaviour
         {
             Acq_Time_Text.color = Color.white;
             Invader = null;
+            obj = null;
 
             Acq_Time_Show = Acq_Time;
             Acq_Time_Text.text = Acq_Time_Show.ToString();

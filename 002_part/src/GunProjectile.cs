@@ -45,7 +45,7 @@ public class GunProjectile : MonoBehaviour
         if (collision.gameObject.tag == "BaseRedBuild" || collision.gameObject.tag == "BaseBlueBuild")
         {
             collisionLiveBuild = (LiveBuild) collision.gameObject.GetComponent(typeof(LiveBuild));
-            StartCoroutine(collisionLiveBuild.LiveMinus(destroyLife));
+            collisionLiveBuild.StartCoroutine(collisionLiveBuild.LiveMinus(destroyLife));
         }
         else 
             if (whoShoot)

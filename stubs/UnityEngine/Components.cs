@@ -107,7 +107,8 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		Vector3[] positions = new Vector3[0];
+		// Unity's new LineRenderer has two positions.
+		Vector3[] positions = new Vector3[2];
 		public void SetVertexCount(int count) { Array.Resize(ref positions, Math.Max(count, 0)); }
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
 	}

@@ -31,7 +31,7 @@ namespace UnityEngine
 			try { build?.Invoke(); }
 			finally { building = false; }
 			foreach (var g in scene.ToList())
-				if (g.activeInHierarchy) Wake(g);
+				if (g.transform.parent == null && g.activeInHierarchy) Wake(g);
 		}
 
 		/// <summary>Makes an object outside the scene (no lifecycle, not found by Find), for Instantiate to copy.</summary>
@@ -80,6 +80,8 @@ namespace UnityEngine
 
 		static void EndScene()
 		{
+			// As in Unity, the scene's live behaviours get OnDisable before OnDestroy.
+			foreach (var g in scene.ToList()) foreach (var b in g.components.OfType<MonoBehaviour>().ToList()) if (b.awoken && b.isEnabled && g.activeInHierarchy) Call(b, "OnDisable");
 			foreach (var g in scene.ToList()) foreach (var b in g.components.OfType<MonoBehaviour>().ToList()) if (b.awoken) Call(b, "OnDestroy");
 			foreach (var g in scene) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
 			scene.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
@@ -307,7 +309,7 @@ namespace UnityEngine
 			var source = original is Component oc ? oc.gameObject : original as GameObject;
 			if (source == null) throw new ArgumentException("Instantiate needs a GameObject or a Component");
 			var map = new Dictionary<Object, Object>();
-			bool was = prefabs;
+			bool was = prefabs, wasBuilding = building;
 			prefabs = false;
 			building = true;
 			GameObject copy;
@@ -316,11 +318,11 @@ namespace UnityEngine
 				copy = CopyTree(source, null, map);
 				foreach (var pair in map) if (pair.Key is Component from && !(from is Transform)) CopyFields(from, pair.Value, map);
 			}
-			finally { building = false; prefabs = was; }
+			finally { building = wasBuilding; prefabs = was; }
 			copy.name = source.name + "(Clone)";
 			if (position.HasValue) copy.transform.position = position.Value;
 			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
-			if (copy.activeInHierarchy) Wake(copy);
+			if (copy.activeInHierarchy && !building) Wake(copy);
 			return map[original];
 		}
 

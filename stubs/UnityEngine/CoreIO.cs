@@ -47,6 +47,7 @@ namespace UnityEngine
 			if (name == "Fire1") return KeyCode.Mouse0;
 			if (name == "Fire2") return KeyCode.Mouse1;
 			if (name == "Fire3") return KeyCode.Mouse2;
+			if (name == "Jump") return KeyCode.Space;
 			throw new ArgumentException("Input Button " + name + " is not setup.");
 		}
 		static KeyCode Named(string name)

@@ -249,7 +249,13 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
-			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+			set
+			{
+				// Unity keeps a rotation of unit length: a raw component write such as rotation.y = 90 comes out normalized.
+				float n = value.x * value.x + value.y * value.y + value.z * value.z + value.w * value.w;
+				if (Math.Abs(n - 1f) > 1e-4f) value = Quaternion.Normalized(value);
+				localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
+			}
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
