@@ -30,7 +30,7 @@ static class Program
 		{
 			GameObject.Find("Button" + press).SendMessage("OnMouseUp");
 			Host.Frame();
-			Console.WriteLine("saved resources: mineral " + PlayerPrefs.GetFloat("ST_ID1mineral") + ", technology " +
+			Console.WriteLine("resources: mineral " + PlayerPrefs.GetFloat("ST_ID1mineral") + ", technology " +
 				PlayerPrefs.GetFloat("ST_ID1technology") + ", money " + PlayerPrefs.GetFloat("ST_ID1money"));
 			Console.WriteLine("loaded level: " + Application.loadedLevelName);
 		}

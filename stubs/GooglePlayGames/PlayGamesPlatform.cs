@@ -7,12 +7,8 @@ namespace GooglePlayGames
 
 		public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform()); } }
 
-		/// <summary>True once Activate has been called.</summary>
-		public static bool activated { get; private set; }
-
 		public static PlayGamesPlatform Activate()
 		{
-			activated = true;
 			return Instance;
 		}
 	}

@@ -38,7 +38,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		public bool authenticated { get; private set; }
 		public string userName { get; private set; } = "";
-		public string id { get; private set; } = "0";
 
 		/// <summary>Signs the local player in at once and answers true.</summary>
 		public void Authenticate(Action<bool> callback)
@@ -46,7 +45,6 @@ namespace UnityEngine.SocialPlatforms
 			authenticated = true;
 			userName = Environment.UserName;
 			if (string.IsNullOrEmpty(userName)) userName = "Player";
-			id = "local-" + userName;
 			if (callback != null) callback(true);
 		}
 	}

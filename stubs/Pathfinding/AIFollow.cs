@@ -12,10 +12,6 @@ public class AIFollow : MonoBehaviour
 	Path path;
 	int next;
 
-	/// <summary>The path being walked, or null when there is none (arrived or stopped).</summary>
-	public Path currentPath { get { return path; } }
-	public bool isMoving { get { return path != null; } }
-
 	void Awake()
 	{
 		if (moveSpeedBase == 0f) moveSpeedBase = moveSpeed;

@@ -4,13 +4,10 @@ using UnityEngine;
 
 public class SoundManager : MonoBehaviour
 {
-	/// <summary>The name of the last sound effect played, or null.</summary>
-	public static string lastSFX { get; private set; }
 	public static float volumeMusic { get; private set; } = 1f;
 
 	public static void PlaySFX(string clipName)
 	{
-		lastSFX = clipName;
 		Debug.Log("SFX " + clipName);
 	}
 

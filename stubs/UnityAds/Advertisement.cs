@@ -9,12 +9,10 @@ namespace UnityEngine.Advertisements
 
 		/// <summary>The game id given to Initialize, or null before it.</summary>
 		public static string gameId { get; private set; }
-		public static bool testMode { get; private set; }
 
 		public static void Initialize(string appId, bool testMode)
 		{
 			gameId = appId;
-			Advertisement.testMode = testMode;
 			Debug.Log("Advertisement initialized: " + appId + (testMode ? " (test mode)" : ""));
 		}
 	}

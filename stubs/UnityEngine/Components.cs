@@ -2,7 +2,6 @@
 // components, textures and the script attributes. Camera does its screen/world arithmetic; the others
 // keep their state and draw, play or sound nothing.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -23,11 +22,6 @@ namespace UnityEngine
 		public Rect pixelRect
 		{
 			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
-			set
-			{
-				float w = Math.Max(Screen.width, 1), h = Math.Max(Screen.height, 1);
-				rect = new Rect(value.x / w, value.y / h, value.width / w, value.height / h);
-			}
 		}
 		public float pixelWidth { get { return pixelRect.width; } }
 		public float pixelHeight { get { return pixelRect.height; } }
@@ -100,7 +94,6 @@ namespace UnityEngine
 			get { return current ?? (current = new Material("Default-Material")); }
 			set { current = value; }
 		}
-		public Material sharedMaterial { get { return current; } set { current = value; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -109,7 +102,6 @@ namespace UnityEngine
 	{
 		// Unity's new LineRenderer has two positions.
 		Vector3[] positions = new Vector3[2];
-		public void SetVertexCount(int count) { Array.Resize(ref positions, Math.Max(count, 0)); }
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
 	}
 
@@ -133,13 +125,6 @@ namespace UnityEngine
 			shader = new Shader(name);
 			objectName = name;
 		}
-		public Material(Shader shader) { this.shader = shader; objectName = shader != null ? shader.name : ""; }
-		public Material(Material source)
-		{
-			shader = source.shader;
-			objectName = source.name;
-			foreach (var p in source.colors) colors[p.Key] = p.Value;
-		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
@@ -150,7 +135,6 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	public class GUIText : Behaviour
@@ -160,20 +144,16 @@ namespace UnityEngine
 
 	public class ParticleEmitter : Component
 	{
-		/// <summary>Whether it emits on its own.</summary>
-		public bool emit = true;
 		/// <summary>Particles emitted by Emit calls so far (none move or die).</summary>
 		public int particleCount { get; private set; }
 		public void Emit() { particleCount++; }
-		public void Emit(int count) { particleCount += Math.Max(count, 0); }
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public class AnimationClip : Object
 	{
-		public float length;
 		public WrapMode wrapMode;
 	}
 
@@ -188,15 +168,12 @@ namespace UnityEngine
 		public float time;
 		public int layer;
 		public WrapMode wrapMode;
-		public float length { get { return clip != null ? clip.length : 0f; } }
 	}
 
 	/// <summary>Clips by name, each with an AnimationState; playing only marks states as playing.</summary>
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		List<AnimationState> own = new List<AnimationState>();
-		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 
 		// A copy made by Instantiate gets the same list: it then takes states of its own.
@@ -213,28 +190,16 @@ namespace UnityEngine
 
 		/// <summary>The state of a clip by name, or null for an unknown name.</summary>
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
-		public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
-		public int GetClipCount() { return states.Count; }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			states.RemoveAll(s => s.name == newName);
 			states.Add(new AnimationState { owner = this, name = newName, clip = clip, wrapMode = clip != null ? clip.wrapMode : WrapMode.Default });
 		}
-		public AnimationClip GetClip(string name) { var s = this[name]; return s != null ? s.clip : null; }
 
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { return states.Any(s => s.enabled && (s.name == name || (s.clip != null && s.clip.name == name))); }
 
-		public bool Play() { return Play(PlayMode.StopSameLayer); }
-		public bool Play(PlayMode mode)
-		{
-			if (clip == null) return false;
-			var s = states.FirstOrDefault(x => x.clip == clip);
-			if (s == null) { AddClip(clip, clip.name); s = this[clip.name]; }
-			Start(s, mode);
-			return true;
-		}
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
 		public bool Play(string animation, PlayMode mode)
 		{
@@ -244,11 +209,8 @@ namespace UnityEngine
 			return true;
 		}
 		public void CrossFade(string animation) { Play(animation, PlayMode.StopSameLayer); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation, PlayMode.StopSameLayer); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 
 		public void Stop() { foreach (var s in states) Halt(s); }
-		public void Stop(string name) { foreach (var s in states.Where(s => s.name == name)) Halt(s); }
 
 		void Start(AnimationState s, PlayMode mode)
 		{
@@ -266,31 +228,21 @@ namespace UnityEngine
 	{
 		bool playing;
 		public AudioClip clip;
-		public float volume = 1f;
 		public float pitch = 1f;
-		public bool loop;
 		/// <summary>Set by Play, cleared by Stop (nothing sounds, nothing ends by itself).</summary>
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = true; }
 		public void Stop() { playing = false; }
 	}
 
-	public class Texture : Object
-	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
-	}
+	public class Texture : Object { }
 
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public class Texture2D : Texture { }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+		public RequireComponent(Type requiredComponent) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]

@@ -205,11 +205,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string method)
-		{
-			foreach (var c in coroutines.Where(c => c.owner == owner && (method == null || c.stack.Last().GetType().Name.Contains("<" + method + ">")))) c.done = true;
-		}
-
 		// Runs a coroutine until its next yield; the yielded value says when it goes on.
 		static void Step(Coroutine c)
 		{
@@ -241,8 +236,6 @@ namespace UnityEngine
 		}
 
 		internal static void Schedule(MonoBehaviour b, string method, float time, float repeat) { invokes.Add((b, method, Time.time + time, repeat)); }
-		internal static void CancelInvoke(MonoBehaviour b, string method) { invokes.RemoveAll(i => i.owner == b && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour b, string method) { return invokes.Any(i => i.owner == b && i.method == method); }
 
 		static void RunInvokes()
 		{
@@ -380,18 +373,14 @@ namespace UnityEngine
 		public static float deltaTime;
 		public static float timeScale = 1f;
 		public static int frameCount;
-		public static float fixedDeltaTime = 0.02f;
 	}
 
 	public static class Application
 	{
 		public static string loadedLevelName = "";
-		public static int loadedLevel { get { return Array.IndexOf(levels, loadedLevelName); } }
 		/// <summary>The build's scene list for LoadLevel by index; set by the host.</summary>
 		public static string[] levels = new string[0];
-		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static SystemLanguage systemLanguage { get { return LanguageFromEnvironment(); } }
-		public static bool isPlaying = true;
 
 		public static void LoadLevel(string name)
 		{
@@ -424,6 +413,5 @@ namespace UnityEngine
 		};
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WindowsEditor, OSXEditor, WindowsPlayer }
 	public enum SystemLanguage { Belarusian, English, French, German, Russian, Spanish, Ukrainian, Unknown }
 }

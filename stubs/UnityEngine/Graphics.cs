@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { StretchToFill }
 
 	public class GUISkin : Object { }
 
@@ -55,7 +55,6 @@ namespace UnityEngine
 
 	public static class Graphics
 	{
-		public static void DrawTexture(Rect screenRect, Texture texture) { }
 		public static void DrawTexture(Rect screenRect, Texture texture, Material mat) { }
 	}
 
@@ -66,7 +65,6 @@ namespace UnityEngine
 		public static void End() { }
 		public static void Color(UnityEngine.Color c) { }
 		public static void Vertex3(float x, float y, float z) { }
-		public static void Vertex(Vector3 v) { }
 	}
 
 	public static class Gizmos

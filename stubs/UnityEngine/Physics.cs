@@ -9,17 +9,15 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		bool on = true;
-		public bool enabled { get { return on; } set { on = value; } }
 		public bool isTrigger;
 
-		internal bool Live { get { return !destroyed && go != null && !go.destroyed && go.activeInHierarchy && on; } }
+		internal bool Live { get { return !destroyed && go != null && !go.destroyed && go.activeInHierarchy; } }
 
-		/// <summary>Where a ray (direction of length 1) first enters this collider: the distance along the ray
-		/// and the outward normal there. A ray that starts inside does not hit, as in Unity.</summary>
-		internal virtual bool Cast(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal)
+		/// <summary>Where a ray (direction of length 1) first enters this collider: the distance along the ray.
+		/// A ray that starts inside does not hit, as in Unity.</summary>
+		internal virtual bool Cast(Vector3 origin, Vector3 direction, out float distance)
 		{
-			distance = 0f; normal = Vector3.zero;
+			distance = 0f;
 			return false;
 		}
 
@@ -37,9 +35,9 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 
-		internal override bool Cast(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal)
+		internal override bool Cast(Vector3 origin, Vector3 direction, out float distance)
 		{
-			distance = 0f; normal = Vector3.zero;
+			distance = 0f;
 			var t = transform;
 			var s = LossyScale(t);
 			var rot = t.rotation;
@@ -67,10 +65,6 @@ namespace UnityEngine
 			}
 			if (axis < 0 || exit < 0f || enter < -1e-4f) return false;
 			distance = Math.Max(enter, 0f);
-			var n = new float[3];
-			n[axis] = dd[axis] > 0 ? -1f : 1f;
-			// A face normal goes to the world by the inverse transpose: divide by the scale, then rotate.
-			normal = (rot * Divide(new Vector3(n[0], n[1], n[2]), s)).normalized;
 			return true;
 		}
 
@@ -83,9 +77,9 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f;
 
-		internal override bool Cast(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal)
+		internal override bool Cast(Vector3 origin, Vector3 direction, out float distance)
 		{
-			distance = 0f; normal = Vector3.zero;
+			distance = 0f;
 			var s = LossyScale(transform);
 			float r = Math.Abs(radius) * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
 			var c = transform.TransformPoint(center);
@@ -96,22 +90,18 @@ namespace UnityEngine
 			float t = -b - (float)Math.Sqrt(disc);
 			if (t < -1e-4f) return false;
 			distance = Math.Max(t, 0f);
-			var p = origin + direction * distance - c;
-			normal = r > 0f ? p / r : -direction;
 			return true;
 		}
 	}
 
 	[Flags]
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public enum CollisionFlags { None = 0, Below = 4 }
 
 	/// <summary>Moves its transform as told; a downward move stops on the first collider below (not itself, not a
 	/// trigger), which puts the controller's position on that hit point and reports CollisionFlags.Below.</summary>
 	public class CharacterController : Collider
 	{
 		const float skin = 0.001f;
-		bool grounded;
-		public bool isGrounded { get { return grounded; } }
 
 		public CollisionFlags Move(Vector3 motion)
 		{
@@ -128,7 +118,6 @@ namespace UnityEngine
 				}
 			}
 			transform.position = to;
-			grounded = (flags & CollisionFlags.Below) != 0;
 			return flags;
 		}
 	}
@@ -136,22 +125,17 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool freezeRotation;
-		public bool isKinematic;
-		public bool useGravity = true;
-		public Vector3 velocity;
 	}
 
 	/// <summary>What OnCollisionEnter/OnCollisionStay receive: the other collider, its object and the contacts.
-	/// The host makes one with the constructor or by setting the properties.</summary>
+	/// The host makes one with a constructor.</summary>
 	public class Collision
 	{
 		GameObject other;
 		public Collider collider { get; set; }
-		public GameObject gameObject { get { return other != null ? other : collider != null ? collider.gameObject : null; } set { other = value; } }
-		public Transform transform { get { var g = gameObject; return g != null ? g.transform : null; } }
+		public GameObject gameObject { get { return other != null ? other : collider != null ? collider.gameObject : null; } }
 		public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
 
-		public Collision() { }
 		public Collision(Collider collider, params ContactPoint[] contacts)
 		{
 			this.collider = collider;
@@ -169,8 +153,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-		public Collider thisCollider { get; set; }
-		public Collider otherCollider { get; set; }
 
 		public ContactPoint(Vector3 point, Vector3 normal) : this() { this.point = point; this.normal = normal; }
 	}
@@ -179,8 +161,6 @@ namespace UnityEngine
 	{
 		internal Collider hitCollider;
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
 		public Collider collider { get { return hitCollider; } }
 		public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
 	}
@@ -189,7 +169,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		int mask;
-		public int value { get { return mask; } set { mask = value; } }
 		public static implicit operator int(LayerMask m) { return m.mask; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { mask = v }; }
 	}
@@ -200,10 +179,6 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
 		public const int AllLayers = ~0;
 
-		public static bool Raycast(Ray ray) { return Raycast(ray, out _, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance) { return Raycast(ray, out _, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance, int layerMask) { return Raycast(ray, out _, distance, layerMask); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
@@ -223,9 +198,9 @@ namespace UnityEngine
 				foreach (var c in g.components.OfType<Collider>().ToList())
 				{
 					if (!c.Live || ReferenceEquals(c, ignore) || (!triggers && c.isTrigger)) continue;
-					if (!c.Cast(origin, dir, out var d, out var n) || d > distance || d >= best) continue;
+					if (!c.Cast(origin, dir, out var d) || d > distance || d >= best) continue;
 					best = d;
-					hitInfo = new RaycastHit { hitCollider = c, point = origin + dir * d, normal = n, distance = d };
+					hitInfo = new RaycastHit { hitCollider = c, point = origin + dir * d };
 				}
 			}
 			return hitInfo.collider != null;

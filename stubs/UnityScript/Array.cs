@@ -9,15 +9,8 @@ namespace UnityScript.Lang
 		readonly List<object> items = new List<object>();
 
 		public Array() { }
-		public Array(params object[] values) { if (values != null) items.AddRange(values); }
 
 		public int length { get { return items.Count; } }
-
-		public object this[int index]
-		{
-			get { return items[index]; }
-			set { items[index] = value; }
-		}
 
 		public void Add(object value) { items.Add(value); }
 		public void Clear() { items.Clear(); }

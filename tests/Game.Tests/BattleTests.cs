@@ -71,6 +71,7 @@ namespace Game.Tests
 			s.Frames(1);
 			Assert.Equal("0/6", s.Wave.TextCountWave.displayedText);
 			Assert.Equal("2", s.Wave.TextTime.displayedText);
+			Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 			Assert.Equal("0", s.Wave.TextCountArmyEnemy.displayedText);
 			Assert.Equal("1", s.Wave.TextCountBuildNeutral.displayedText);
 			Assert.Equal("0", s.Wave.TextCountBuildFriend.displayedText);

@@ -15,6 +15,7 @@ namespace Game.Tests
 			PlayerPrefs.file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-playerprefs.txt");
 			PlayerPrefs.DeleteAll();
 			Debug.lines.Clear();
+			Screen.width = 1280; Screen.height = 720; Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		}
 
 		protected static T Make<T>(string name, Transform parent = null) where T : Component

@@ -531,6 +531,7 @@ namespace Game.Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("Army_ID1_U_ID2ResearchStatus"));
 			Assert.Equal(4, PlayerPrefs.GetInt("Army_ID1_U_ID4CountUnits"));
 			Assert.Empty(GameObject.FindGameObjectsWithTag("Unit"));
+			Assert.Equal(0, Screen.sleepTimeout);
 
 			PlayerPrefs.SetString("FirstStart", "false");
 			PlayerPrefs.SetInt("PlayerAtackFaction", 4);
