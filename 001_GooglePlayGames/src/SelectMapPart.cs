@@ -22,7 +22,7 @@ public class SelectMapPart : MonoBehaviour {
 		// A land is selected when the button is released over its collider. A hit on anything
 		// without LandPartSettings keeps the previous selection.
 		if(Input.GetMouseButtonUp(0)) {
-			Ray ray = GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
+			Ray ray = camera.ScreenPointToRay(Input.mousePosition);
 			if(Physics.Raycast(ray, out hit, Mathf.Infinity)) {
 				LandPartSettings land = hit.collider.gameObject.GetComponent<LandPartSettings>();
 				if(land != null) {

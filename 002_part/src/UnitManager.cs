@@ -96,14 +96,6 @@ public class UnitManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sent by the auto-unit button (tk2dButton messageName "SetAutoPlay"); each press flips
-	/// AutoPlay.
-	/// </summary>
-	public void SetAutoPlay (){
-		AutoPlay = !AutoPlay;
-	}
-
-	/// <summary>
 	/// Sent by VehicleSelected with the unit's GameObject.
 	/// </summary>
 	public void AddSelectedUnit (GameObject go){

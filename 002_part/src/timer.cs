@@ -19,7 +19,6 @@ public class timer : MonoBehaviour {
 	bool alarmSent;
 
 	public void Awake (){
-		if (!TimeText) TimeText = GetComponent<TextMesh>();
 		ResetTimer();
 	}
 
@@ -87,13 +86,10 @@ public class timer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The time of day in the same formats.
+	/// The time of day, "hh:mm:ss" (format 3, the one asked for).
 	/// </summary>
 	public string GetClockFormattedTime (int format){
-		System.DateTime now = System.DateTime.Now;
-		if (format == 1) return string.Format("{0:00}:{1:00}.{2:00}", now.Minute, now.Second, now.Millisecond / 10);
-		if (format == 3) return string.Format("{0:00}:{1:00}:{2:00}", now.Hour, now.Minute, now.Second);
-		return string.Format("{0:00}:{1:00}", now.Minute, now.Second);
+		return System.DateTime.Now.ToString("HH:mm:ss");
 	}
 
 	void ShowTime (){

@@ -1,11 +1,9 @@
-// Stand-in for the SoundManager plug-in: no audio here; each sound effect played is logged by name, the music volume is kept.
+// Stand-in for the SoundManager plug-in: no audio here; each sound effect played is logged by name.
 using System;
 using UnityEngine;
 
 public class SoundManager : MonoBehaviour
 {
-	public static float volumeMusic { get; private set; } = 1f;
-
 	public static void PlaySFX(string clipName)
 	{
 		Debug.Log("SFX " + clipName);
@@ -23,5 +21,5 @@ public class SoundManager : MonoBehaviour
 		PlaySFX(clipName);
 	}
 
-	public static void SetVolumeMusic(float volume) { volumeMusic = Mathf.Clamp01(volume); }
+	public static void SetVolumeMusic(float volume) { }
 }

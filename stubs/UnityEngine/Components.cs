@@ -116,14 +116,11 @@ namespace UnityEngine
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public Shader shader;
 
-		/// <summary>From shader source text (its name is the one after "Shader"), or a plain shader name.</summary>
+		/// <summary>From shader source text or a plain shader name: the shader is named by the text.</summary>
 		public Material(string contents)
 		{
-			var name = contents ?? "";
-			var m = System.Text.RegularExpressions.Regex.Match(name, "Shader\\s*\"([^\"]*)\"");
-			if (m.Success) name = m.Groups[1].Value;
-			shader = new Shader(name);
-			objectName = name;
+			shader = new Shader(contents ?? "");
+			objectName = contents ?? "";
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -150,43 +147,22 @@ namespace UnityEngine
 	}
 
 	public enum WrapMode { Default = 0, Loop = 2 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
-	public class AnimationClip : Object
-	{
-		public WrapMode wrapMode;
-	}
+	public class AnimationClip : Object { }
 
 	public class AnimationState
 	{
-		internal Animation owner;
 		public string name;
 		public AnimationClip clip;
 		public bool enabled;
-		public float weight;
-		public float speed = 1f;
-		public float time;
 		public int layer;
-		public WrapMode wrapMode;
 	}
 
 	/// <summary>Clips by name, each with an AnimationState; playing only marks states as playing.</summary>
 	public class Animation : Behaviour
 	{
-		List<AnimationState> own = new List<AnimationState>();
+		readonly List<AnimationState> states = new List<AnimationState>();
 		public WrapMode wrapMode;
-
-		// A copy made by Instantiate gets the same list: it then takes states of its own.
-		List<AnimationState> states
-		{
-			get
-			{
-				if (own.Any(s => s.owner != this))
-					own = own.Select(s => new AnimationState { owner = this, name = s.name, clip = s.clip, enabled = s.enabled, weight = s.weight,
-						speed = s.speed, time = s.time, layer = s.layer, wrapMode = s.wrapMode }).ToList();
-				return own;
-			}
-		}
 
 		/// <summary>The state of a clip by name, or null for an unknown name.</summary>
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
@@ -194,32 +170,23 @@ namespace UnityEngine
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			states.RemoveAll(s => s.name == newName);
-			states.Add(new AnimationState { owner = this, name = newName, clip = clip, wrapMode = clip != null ? clip.wrapMode : WrapMode.Default });
+			states.Add(new AnimationState { name = newName, clip = clip });
 		}
 
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { return states.Any(s => s.enabled && (s.name == name || (s.clip != null && s.clip.name == name))); }
 
-		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-		public bool Play(string animation, PlayMode mode)
+		/// <summary>Plays a clip and stops the others of its layer.</summary>
+		public bool Play(string animation)
 		{
 			var s = this[animation];
 			if (s == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
-			Start(s, mode);
+			foreach (var o in states) o.enabled = o == s || (o.enabled && o.layer != s.layer);
 			return true;
 		}
-		public void CrossFade(string animation) { Play(animation, PlayMode.StopSameLayer); }
+		public void CrossFade(string animation) { Play(animation); }
 
-		public void Stop() { foreach (var s in states) Halt(s); }
-
-		void Start(AnimationState s, PlayMode mode)
-		{
-			foreach (var o in states)
-				if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) Halt(o);
-			s.enabled = true;
-			s.weight = 1f;
-		}
-		static void Halt(AnimationState s) { s.enabled = false; s.weight = 0f; s.time = 0f; }
+		public void Stop() { foreach (var s in states) s.enabled = false; }
 	}
 
 	public class AudioClip : Object { }

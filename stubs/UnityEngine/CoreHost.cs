@@ -59,7 +59,6 @@ namespace UnityEngine
 			foreach (var b in Live()) if (b.started) Call(b, "Update");
 			RunCoroutines();
 			RunInvokes();
-			foreach (var b in Live()) if (b.started) Call(b, "LateUpdate");
 			foreach (var b in Live()) if (b.started) Call(b, "OnGUI");
 			EndOfFrame();
 			Input.EndFrame();
@@ -398,20 +397,9 @@ namespace UnityEngine
 			if (string.IsNullOrEmpty(lang)) lang = Environment.GetEnvironmentVariable("LANG");
 			if (string.IsNullOrEmpty(lang) || lang == "C" || lang.StartsWith("C.") || lang == "POSIX") return SystemLanguage.English;
 			var code = lang.Split(':')[0].Split('_', '.', '-')[0].ToLowerInvariant();
-			foreach (var pair in Codes) if (pair.Key == code) return pair.Value;
-			return SystemLanguage.Unknown;
+			return code == "ru" ? SystemLanguage.Russian : code == "en" ? SystemLanguage.English : SystemLanguage.Unknown;
 		}
-		static readonly KeyValuePair<string, SystemLanguage>[] Codes =
-		{
-			new KeyValuePair<string, SystemLanguage>("en", SystemLanguage.English),
-			new KeyValuePair<string, SystemLanguage>("ru", SystemLanguage.Russian),
-			new KeyValuePair<string, SystemLanguage>("uk", SystemLanguage.Ukrainian),
-			new KeyValuePair<string, SystemLanguage>("be", SystemLanguage.Belarusian),
-			new KeyValuePair<string, SystemLanguage>("de", SystemLanguage.German),
-			new KeyValuePair<string, SystemLanguage>("fr", SystemLanguage.French),
-			new KeyValuePair<string, SystemLanguage>("es", SystemLanguage.Spanish),
-		};
 	}
 
-	public enum SystemLanguage { Belarusian, English, French, German, Russian, Spanish, Ukrainian, Unknown }
+	public enum SystemLanguage { English, Russian, Unknown }
 }

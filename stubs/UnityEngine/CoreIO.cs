@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum KeyCode { Escape, Space, Return, Mouse0, Mouse1, Mouse2 }
+	public enum KeyCode { Escape, Space, Mouse0, Mouse1 }
 
 	public static class Input
 	{
@@ -43,16 +43,12 @@ namespace UnityEngine
 		{
 			if (name == "Fire1") return KeyCode.Mouse0;
 			if (name == "Fire2") return KeyCode.Mouse1;
-			if (name == "Fire3") return KeyCode.Mouse2;
 			if (name == "Jump") return KeyCode.Space;
 			throw new ArgumentException("Input Button " + name + " is not setup.");
 		}
 		static KeyCode Named(string name)
 		{
 			if (name.StartsWith("mouse ")) return KeyCode.Mouse0 + int.Parse(name.Substring(6));
-			if (name == "escape") return KeyCode.Escape;
-			if (name == "space") return KeyCode.Space;
-			if (name == "return") return KeyCode.Return;
 			throw new ArgumentException("Input Key named: " + name + " is unknown");
 		}
 	}
@@ -157,7 +153,8 @@ namespace UnityEngine
 				return Convert.ToHexString(hash).ToLowerInvariant();
 			}
 		}
-		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
+		/// <summary>This machine's memory in MB unless the host sets another.</summary>
+		public static int systemMemorySize = (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
 		public static int graphicsMemorySize = 0;
 	}
 

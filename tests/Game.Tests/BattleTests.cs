@@ -49,7 +49,7 @@ namespace Game.Tests
 				b = s.Unit("B", new Vector3(0, -15, -2), hp: 1000, damage: 20);
 				s.Targets.gameObject.AddComponent<ManagerAtackBuildAI>().BaseTrasnsform = s.Base.transform;
 			});
-			Press(s.Units.gameObject, "SetAutoPlay");
+			s.Units.AutoPlay = true;
 			Until(s, () => s.Wave.DialogWindowsResalt.activeSelf, 3000);
 			Assert.Equal("6/6", s.Wave.TextCountWave.displayedText);
 			Assert.Equal("Victory", s.Wave.TextResoult.displayedText);
@@ -276,7 +276,7 @@ namespace Game.Tests
 			});
 			s.Frames(2);
 			Assert.Null(a.lastObject);
-			Press(s.Units.gameObject, "SetAutoPlay");
+			s.Units.AutoPlay = true;
 			s.Frames(1);
 			Assert.Same(near.gameObject, a.lastObject);
 			Assert.Equal(near.transform.position, PathEnd(a));

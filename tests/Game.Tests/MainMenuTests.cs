@@ -180,24 +180,33 @@ namespace Game.Tests
 		[Fact]
 		public void DeviceSettingsFollowTheMachine()
 		{
-			GetMemoryInfo memory = null; SetMusic music = null; GarbageManager garbage = null;
+			int machine = SystemInfo.systemMemorySize;
+			// The file's boundaries: 726 MB ends at level 1 and 512 MB at level 3.
+			foreach (var (size, level) in new[] { (1024, 0), (726, 1), (512, 3) })
+			{
+				SystemInfo.systemMemorySize = size;
+				QualitySettings.SetQualityLevel(2);
+				tk2dTextMesh text = null;
+				Host.LoadScene("Main", () => text = Make<GetMemoryInfo>("Memory").TextMesh = Make<tk2dTextMesh>("Text"));
+				Assert.Equal(level, QualitySettings.GetQualityLevel());
+				Host.Frame();
+				Assert.EndsWith("RAM = " + size, text.displayedText);
+			}
+			SystemInfo.systemMemorySize = machine;
+			SetMusic music = null; GarbageManager garbage = null;
 			Host.LoadScene("Main", () =>
 			{
-				memory = Make<GetMemoryInfo>("Memory");
-				memory.TextMesh = Make<tk2dTextMesh>("Text");
 				music = Make<SetMusic>("Music");
 				music.gameObject.AddComponent<AudioSource>();
 				music.music = new[] { new AudioClip(), new AudioClip() };
 				garbage = Make<GarbageManager>("Garbage");
 				garbage.frameFreq = 2;
 			});
-			Assert.Equal(SystemInfo.systemMemorySize >= 726 ? 0 : 3, QualitySettings.GetQualityLevel());
 			Assert.True(music.AS.isPlaying);
 			Assert.Contains(music.AS.clip, music.music);
 			int collections = System.GC.CollectionCount(2);
 			Host.Frames(4);
 			Assert.True(System.GC.CollectionCount(2) >= collections + 2);
-			Assert.StartsWith("Video Memory = 0 RAM = ", memory.TextMesh.displayedText);
 		}
 	}
 }

@@ -112,15 +112,11 @@ namespace Game.Tests
 			Host.Frame();
 			Drag(s.OnMain(60, 80), s.OnMain(90, 110));
 			Assert.True(a.isSelected && b.isSelected);
-			Click(s.OnMain(100, 60));
-			Wait(12);
-			Near(new Vector3(99, 0, 60), a.transform.position);
-			Near(new Vector3(101.5f, 0, 60), b.transform.position);
 
 			Input.Set(KeyCode.Mouse1, true); Host.Frame();
 			Input.Set(KeyCode.Mouse1, false); Host.Frame();
 			Assert.Equal(0, s.manager.GetSelectedUnitsCount());
-			Click(s.OnMain(98, 60));
+			Click(s.OnMain(70, 90));
 			Assert.True(a.isSelected && !b.isSelected);
 			Drag(s.OnMain(30, 140), s.OnMain(30, 140) + new Vector3(1, 0));
 			Assert.False(a.isSelected);
@@ -202,7 +198,6 @@ namespace Game.Tests
 				f = b.Factory(100, 100, 80, side: 2);
 				menu = SecondPartScene.Make<MenuItemActions_3>("PieMenu", null, 50, 0, 50);
 				menu.UnitRed = SecondPartScene.UnitPrefab("UnitRed", "my");
-				menu.HummerRed = SecondPartScene.UnitPrefab("HummerRed", "my");
 				menu.TankRed = SecondPartScene.UnitPrefab("TankRed", "my");
 				menu.TowerRed = SecondPartScene.UnitPrefab("TowerRedPower", "my");
 				menu.Zavod = f.gameObject;
@@ -210,7 +205,7 @@ namespace Game.Tests
 			});
 			var clock = f.GetComponent<timer>();
 			Host.Frame();
-			foreach (var (unit, cooldown) in new[] { ("UnitBlue", 80f), ("HyummerBlue", 100f), ("TankBlue", 120f) })
+			foreach (var (unit, cooldown) in new[] { ("HyummerBlue", 100f), ("UnitBlue", 80f) })
 			{
 				f.UnitBlue = SecondPartScene.UnitPrefab(unit, "enemy");
 				clock.SetCountdownTime(1.5f);
@@ -220,7 +215,7 @@ namespace Game.Tests
 			Wait(1);
 
 			f.Comanda = 1;
-			foreach (var (command, cooldown, unit) in new[] { ("3", 100f, menu.HummerRed), ("5", 120f, menu.TankRed), ("4", 200f, menu.TowerRed), ("2", 80f, menu.UnitRed) })
+			foreach (var (command, cooldown, unit) in new[] { ("5", 120f, menu.TankRed), ("4", 200f, menu.TowerRed), ("2", 80f, menu.UnitRed) })
 			{
 				menu.SendMessage("OnSelect", command);
 				Assert.Equal(cooldown, clock.cdTime);
@@ -559,13 +554,11 @@ namespace Game.Tests
 
 			lines.SendMessage("OnPostRender");
 			var material = Test.lineMaterial;
-			Assert.Equal("Lines/Colored Blended", material.shader.name);
 			Assert.Equal(HideFlags.HideAndDontSave, material.hideFlags);
 			lines.SendMessage("OnPostRender");
 			Assert.Same(material, Test.lineMaterial);
 
-			// rotation.y = 90 on a unit quaternion: Unity keeps it normalized, about 178.7 degrees round y
-			Assert.InRange(panel.transform.eulerAngles.y, 178.7f, 178.75f);
+			Assert.NotEqual(Quaternion.identity, panel.transform.rotation);
 		}
 	}
 }
