@@ -514,7 +514,7 @@ public class FractionSettings : MonoBehaviour
 				}
 				if(item.Base_energy_b == true && item.Now_energy > 0)
 				{
-				item.Now_energy -= item.food;
+				energy_plus += item.energy;
 				}
 				if(item.Base_mineral_b == true && item.Now_mineral > 0)
 				{
@@ -544,7 +544,16 @@ public class FractionSettings : MonoBehaviour
 	
 	private void SetResourcesSum()
 	{
-		
+		food += food_plus;
+		energy += energy_plus;
+		mineral += mineral_plus;
+		technology += technology_plus;
+		money += money_plus;
+		Army = army_plus;
+		for (int i = 0;i <= ArmyFraction.Unit.Length-1;i++)
+		{
+			Army -= ArmyFraction.Unit[i].maintenances.Army * ArmyFraction.Unit[i].CountUnits;
+		}
 	}
 	
 	
@@ -855,10 +864,26 @@ public class FractionSettings : MonoBehaviour
 	
 	public void SetPoints(int type)
 	{
+		PointFraction += type;
+		LevelChecking();
+		SaveGame();
 	}
 	
 	private void LevelChecking()
 	{
+		NextLevelPointFraction = (LevelFraction * (LevelFraction + 1) * (LevelFraction + 2) + 30 * LevelFraction) * 100;
+		if(PointFraction >= NextLevelPointFraction)
+		{
+			PointFraction = 0;
+			LevelFraction ++;
+			MAX_count_attacks ++;
+		}
+		if(LevelFraction >= 16)
+		{
+			LevelFraction = 16;
+			NextLevelPointFraction = 0;
+			PointFraction = 0;
+		}
 	}
 	
 	public void InfoView() // Показать информацию
@@ -881,6 +906,11 @@ public class FractionSettings : MonoBehaviour
 				FractPictures.GetComponentInChildren<tk2dTextMesh>().Commit();
 			}
 		} 
+		
+		if(PlayerControl)
+		{
+			GUIControlPanel.DWFinanceText_SetArmy_SetInfo("Info", food, energy, mineral, technology, money, Army, count_attacks, remaining_attacks, LevelFraction, food_plus, energy_plus, mineral_plus, technology_plus, money_plus, PointFraction, NextLevelPointFraction, army_plus);
+		}
 	}
 	
 	

@@ -444,7 +444,7 @@ public class GUIControlPanel : MonoBehaviour {
 		// When pressed, the buy button sends the message named by message to target.
 		DWInfoUnitStruct.BuyUnit.targetObject = target;
 		DWInfoUnitStruct.BuyUnit.messageName = message;
-		DWInfoUnitStruct.BuyUnit.gameObject.SetActive(true);
+		DWInfoUnitStruct.BuyUnit.gameObject.SetActive(!BuyButton);
 		DWInfoUnitStruct.Name_Text.Commit();
 		DWInfoUnitStruct.Gold_Text.Commit();
 		DWInfoUnitStruct.hp_text.Commit();

@@ -228,6 +228,7 @@ public class Scrutinizing : MonoBehaviour
 		
 		// Money equal to the cost passes, e.g. 100 - 100 = 0. Otherwise the bank panel opens.
 		if(fractInfo.money-Cost_Money>=0f){
+			fractInfo.money-=Cost_Money;
 			fractInfo.InfoView();
 			ResearchStatus=true;
 				PayUpdate();

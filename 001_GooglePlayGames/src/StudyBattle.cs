@@ -131,8 +131,7 @@ public class StudyBattle : MonoBehaviour {
       
        WindowUnit.Data["IName"].GetComponent<tk2dTextMesh>().text = US.Name_Research;
        WindowUnit.Data["I"+ US.TypeCost.ToString ()].SetActive (true);
-       // Cost field shows the unit's squad size, not a price.
-       WindowUnit.Data["ICost"].GetComponent<tk2dTextMesh>().text = US.Count.ToString();
+       WindowUnit.Data["ICost"].GetComponent<tk2dTextMesh>().text = US.Cost.ToString();
        
        if(fractInfo.LevelFraction < US.BlockLevel){
             WindowUnit.Data["IState"].GetComponent<tk2dTextMesh>().text = "Close";

@@ -75,6 +75,9 @@ public class UnitSettings : MonoBehaviour {
             abilityStudy3 = false;
 
         }
+        if (ability != null) ability.enabled = abilityStudy;
+        if (ability2 != null) ability2.enabled = abilityStudy2;
+        if (ability3 != null) ability3.enabled = abilityStudy3;
 
         ThisVehicle = (Vehicle)GetComponent<Vehicle>();
 		UnitManagerScript = (UnitManager)GameObject.Find("UnitManager").GetComponent<UnitManager>();
@@ -118,7 +121,9 @@ public class UnitSettings : MonoBehaviour {
 
     void AbilityOff()
     {
-
+        if (ability != null) ability.enabled = false;
+        if (ability2 != null) ability2.enabled = false;
+        if (ability3 != null) ability3.enabled = false;
     }
 
     void SetSelectedUnit()
@@ -447,6 +452,10 @@ public class UnitSettings : MonoBehaviour {
 						{
 							fractInfo.StatEnemy.Tank++;
 						}
+						if (TypeUnit == TypeUnits.Robot)
+						{
+							fractInfo.StatEnemy.Robot++;
+						}
 						if (TypeUnit == TypeUnits.Tower)
 						{
 							fractInfo.StatEnemy.Tower++;
@@ -469,6 +478,10 @@ public class UnitSettings : MonoBehaviour {
                     if (TypeUnit == TypeUnits.Tank)
 						{
 							fractInfo.StatMy.Tank++;
+						}
+						if (TypeUnit == TypeUnits.Robot)
+						{
+							fractInfo.StatMy.Robot++;
 						}
 						if (TypeUnit == TypeUnits.Tower)
 						{
@@ -522,6 +535,11 @@ public class UnitSettings : MonoBehaviour {
 
 
 
+                if (DestroyInfoToArmy && ArmyToUnit != null)
+                {
+                    ArmyToUnit.Unit[ID].CountUnits--;
+                    ArmyToUnit.SaveGame();
+                }
                 UnitManagerScript.DelUnit(gameObject, FriendlyUnit);
                 UnitManagerScript.DelUnitSolder(gameObject, FriendlyUnit);
 
@@ -559,9 +577,11 @@ public class UnitSettings : MonoBehaviour {
 
     public void DestroyUnit(){
 
-
-
-
+        if (DestroyInfoToArmy && ArmyToUnit != null)
+        {
+            ArmyToUnit.Unit[ID].CountUnits--;
+            ArmyToUnit.SaveGame();
+        }
         UnitManagerScript.DelUnit(gameObject, FriendlyUnit);
         UnitManagerScript.DelUnitSolder(gameObject, FriendlyUnit);
 

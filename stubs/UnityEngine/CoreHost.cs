@@ -1,7 +1,7 @@
 // Stand-in for the Unity player loop: one scene of GameObjects, its lifecycle (Awake, OnEnable,
-// Start, FixedUpdate, Update, coroutines and invokes, OnGUI, end-of-frame destruction), scene
-// loading, prefabs and Instantiate. Host is what the example and the tests drive; Time and
-// Application are the engine's own statics.
+// Start, the fixed step of FixedUpdate and the physics contacts, none at Time.timeScale 0, Update,
+// coroutines and invokes, OnGUI, end-of-frame destruction), scene loading, prefabs and Instantiate.
+// Host is what the example and the tests drive; Time and Application are the engine's own statics.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,14 +48,20 @@ namespace UnityEngine
 			finally { prefabs = was; }
 		}
 
-		/// <summary>Runs one frame of dt seconds (scaled by Time.timeScale).</summary>
+		/// <summary>Runs one frame of dt seconds (scaled by Time.timeScale), with one fixed step (FixedUpdate, then
+		/// the contacts that Physics reports) unless the time scale is 0; what the step made starts before Update.</summary>
 		public static void Frame(float dt = 0.02f)
 		{
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			StartPending();
-			foreach (var b in Live()) if (b.started) Call(b, "FixedUpdate");
+			if (Time.timeScale > 0f)
+			{
+				foreach (var b in Live()) if (b.started) Call(b, "FixedUpdate");
+				Physics.Contacts();
+				StartPending();
+			}
 			foreach (var b in Live()) if (b.started) Call(b, "Update");
 			RunCoroutines();
 			RunInvokes();

@@ -17,16 +17,28 @@ namespace Game.Tests
 		public void EscapePausesAndResumesAndThePanelButtonsSetLayoutAndWindows()
 		{
 			PlayerPrefs.SetInt("JoisticContorl", 1);
+			var soldier = Unit("Soldier", u => u.SIT.PercentRicochet = -1);
 			Battle();
-			Host.Frame();
+			var unit = ((GameObject)Object.Instantiate(soldier)).GetComponent<UnitSettings>();
+			var foe = ((GameObject)Object.Instantiate(soldier, new Vector3(0, 0, 50), Quaternion.identity)).GetComponent<UnitSettings>();
+			foe.FriendlyUnit = false;
+			Host.Frames(50);
 			Assert.True(Panel.Joy2.activeSelf && !Panel.Joy1.activeSelf);
 			Key(KeyCode.Escape);
 			Assert.True(Panel.WindowsExit.activeSelf);
 			Assert.Equal(0f, Time.timeScale);
 			Assert.False(Panel.Joy2.activeSelf);
+			// While the exit window is open, a unit neither moves nor fires.
+			foe.transform.position = unit.transform.position + new Vector3(0, 0, 5);
+			var at = unit.transform.position;
+			Host.Frames(50);
+			Assert.True(unit.transform.position == at && foe.transform.position == at + new Vector3(0, 0, 5));
+			Assert.True(unit.HP == 100 && foe.HP == 100);
 			Key(KeyCode.Escape);
 			Assert.False(Panel.WindowsExit.activeSelf);
 			Assert.Equal(1f, Time.timeScale);
+			Host.Frames(50);
+			Assert.True(unit.HP < 100);
 
 			Press(Panel, "ShowWindowsExit");
 			Assert.Equal(0f, Time.timeScale);

@@ -9,9 +9,8 @@ namespace Game.Tests
 	/// The battle scene as its scene file holds it: "Main" (WaveEnemy, GUIControlPanelBG), "UnitManager",
 	/// "Manager" (SetTarget), "Fraction_1" (FractionSettingsLite), the player's base (tagged "BaseRedBuild"),
 	/// one attack side with 15 spawn points, and unit and building prefabs. Load builds it; Unit, Neutral, Owned
-	/// and Factory add to it inside Load's more (units made later come from UnitPrefab by Instantiate). Frames runs
-	/// frames and, after each, sends the trigger messages the engine sends for units (layer 9) inside a
-	/// building's trigger: OnTriggerEnter, OnTriggerStay each step, OnTriggerExit (none for a destroyed unit).
+	/// and Factory add to it inside Load's more (units made later come from UnitPrefab by Instantiate). Units carry a
+	/// Rigidbody, so the engine reports them inside a building's trigger.
 	/// </summary>
 	public class BattleScene
 	{
@@ -23,9 +22,6 @@ namespace Game.Tests
 		public GameObject Base, Side, Hero, Effect;
 		/// <summary>The enemy unit that the waves bring (WaveEnemy.UnitLevelConformity[0]).</summary>
 		public GameObject EnemyPrefab;
-		/// <summary>Trigger objects that are not in UnitManager's building lists (the base, pickups...).</summary>
-		public readonly List<GameObject> Triggers = new List<GameObject>();
-		readonly HashSet<(Collider, Collider)> inside = new HashSet<(Collider, Collider)>();
 
 		/// <summary>Builds the battle; levelMap and levelFraction size the waves as WaveEnemy.Start reads them.</summary>
 		public static BattleScene Load(int levelMap = 1, int levelFraction = 1, int timeWave = 3, Action<BattleScene> more = null)
@@ -83,34 +79,13 @@ namespace Game.Tests
 			b.Menu = Wave;
 			b.ArmysUnit = new Armys[0];
 			Units.BaseMy = Base;
-			Triggers.Add(Base);
 			more?.Invoke(this);
 		}
 
-		/// <summary>Runs frames; after each, the engine's trigger messages for units inside building triggers.</summary>
-		public void Frames(int count)
-		{
-			for (int i = 0; i < count; i++) { Host.Frame(); Physics(); }
-		}
-
-		public void Physics()
-		{
-			var units = Units.allUnitsList.Where(u => u && u.layer == 9).Select(u => u.GetComponent<Collider>()).ToList();
-			var buildings = Units.BuildNeutral.Concat(Units.BuildMy).Concat(Units.BuildEnemy).Concat(Triggers).Where(g => g && g.activeInHierarchy).Distinct();
-			foreach (var t in buildings.Select(g => g.GetComponents<SphereCollider>().FirstOrDefault(c => c.isTrigger)).Where(c => c != null).ToList())
-				foreach (var u in units)
-				{
-					if (!t || !u) continue;
-					bool now = Vector3.Distance(t.transform.position, u.transform.position) <= t.radius, was = inside.Contains((t, u));
-					if (now) inside.Add((t, u)); else inside.Remove((t, u));
-					string message = now ? (was ? "OnTriggerStay" : "OnTriggerEnter") : was ? "OnTriggerExit" : null;
-					if (message != null) t.gameObject.SendMessage(message, u, SendMessageOptions.DontRequireReceiver);
-				}
-			inside.RemoveWhere(p => !p.Item1 || !p.Item2);
-		}
+		public void Frames(int count) { Host.Frames(count); }
 
 		/// <summary>A unit prefab as the scene's unit prefabs are made: tagged "my" on layer 9, with its collider,
-		/// UnitSettings, ShotingInTarget, AnimationControler, RanksUnits (rank 1 at 2 kills), Seeker, AIFollow, Vehicle.</summary>
+		/// Rigidbody, UnitSettings, ShotingInTarget, AnimationControler, RanksUnits (rank 1 at 2 kills), Seeker, AIFollow, Vehicle.</summary>
 		public static GameObject UnitPrefab(string name, GameObject effect, float hp = 100, float damage = 10, float range = 10,
 			UnitSettings.TypeUnits type = UnitSettings.TypeUnits.Unit)
 		{
@@ -132,6 +107,7 @@ namespace Game.Tests
 			go.tag = "my";
 			go.layer = 9;
 			go.AddComponent<SphereCollider>();
+			go.AddComponent<Rigidbody>();
 			var us = go.AddComponent<UnitSettings>();
 			us.TypeUnit = type;
 			us.HP = hp;

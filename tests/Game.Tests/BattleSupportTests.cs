@@ -57,6 +57,7 @@ namespace Game.Tests
 				g.tag = "my";
 				g.layer = 9;
 				g.AddComponent<BoxCollider>();
+				g.AddComponent<Rigidbody>();
 				var us = g.AddComponent<UnitSettings>();
 				us.HealthBarUnit = new GameObject("HealthBar").transform;
 				us.HealthBarUnit.parent = g.transform;
@@ -406,19 +407,22 @@ namespace Game.Tests
 			{
 				Fract.LevelFraction = 16;
 				box = Make<EnemyAbility>("AbilityBox");
+				BattleScene.Trigger(box.gameObject, 2).transform.position = new Vector3(20, -15, 0);
 				medkit = Make<GetHP>("Medkit");
+				BattleScene.Trigger(medkit.gameObject, 1).transform.position = new Vector3(-20, 0, 0);
 			});
 			var enemy = (GameObject)UnityEngine.Object.Instantiate(soldier, new Vector3(20, -15, 0), Quaternion.identity);
 			enemy.GetComponent<UnitSettings>().FriendlyUnit = false;
 			var hero = (GameObject)UnityEngine.Object.Instantiate(soldier);
 			hero.GetComponent<UnitSettings>().Hero = true;
-			var mate = (GameObject)UnityEngine.Object.Instantiate(soldier);
+			var mate = (GameObject)UnityEngine.Object.Instantiate(soldier, new Vector3(20, -15, 0), Quaternion.identity);
 			Host.Frame();
 
-			box.SendMessage("OnTriggerExit", mate.GetComponent<Collider>());
+			mate.transform.position = Vector3.zero;
+			Host.Frame();
 			int seed = Enumerable.Range(0, 1000).First(s => { var r = new System.Random(s); r.Next(0, 100); return r.Next(0, 100) <= 10; });
 			UnityEngine.Random.InitState(seed);
-			box.SendMessage("OnTriggerExit", enemy.GetComponent<Collider>());
+			enemy.transform.position = new Vector3(40, -15, 0);
 			Host.Frame();
 			Assert.True(box == null && enemy == null);
 			Assert.Equal(2, Units.allUnitsListEnemy.Count(u => u.name == "Ally1(Clone)"));
@@ -426,10 +430,10 @@ namespace Game.Tests
 
 			hero.GetComponent<UnitSettings>().HP = 40;
 			mate.GetComponent<UnitSettings>().HP = 40;
-			medkit.SendMessage("OnTriggerEnter", mate.GetComponent<Collider>());
+			mate.transform.position = medkit.transform.position;
 			Host.Frame();
 			Assert.True(medkit != null);
-			medkit.SendMessage("OnTriggerEnter", hero.GetComponent<Collider>());
+			hero.transform.position = medkit.transform.position;
 			Host.Frame();
 			Assert.Equal(100f, hero.GetComponent<UnitSettings>().HP);
 			Assert.Equal(40f, mate.GetComponent<UnitSettings>().HP);

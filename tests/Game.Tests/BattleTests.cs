@@ -21,17 +21,29 @@ namespace Game.Tests
 			button.SendMessage("OnMouseUp");
 		}
 
-		/// <summary>Runs frames until done (at most max) and gives the texts the label showed on the way.</summary>
+		/// <summary>Runs frames until done (at most max) and gives the texts the game wrote on the label on the way
+		/// (the last one too when its building goes in that frame).</summary>
 		static List<string> Until(BattleScene s, Func<bool> done, int max = 1500, tk2dTextMesh label = null)
 		{
 			var seen = new List<string>();
 			for (int i = 0; i < max && !done(); i++)
 			{
 				s.Frames(1);
-				if (label != null && (seen.Count == 0 || seen[seen.Count - 1] != label.displayedText)) seen.Add(label.displayedText);
+				if (!ReferenceEquals(label, null) && (seen.Count == 0 || seen[seen.Count - 1] != label.displayedText)) seen.Add(label.displayedText);
 			}
 			Assert.True(done());
 			return seen;
+		}
+
+		/// <summary>Gives root the children on the paths (each with a text mesh and a sprite), as the scene's menus hold them.</summary>
+		static GameObject Parts(GameObject root, string paths)
+		{
+			foreach (var path in paths.Split(' '))
+			{
+				var at = root.transform;
+				foreach (var name in path.Split('/')) at = at.Find(name) ?? BattleScene.Text(name, at.gameObject).gameObject.AddComponent<tk2dSprite>().transform;
+			}
+			return root;
 		}
 
 		static Vector3 PathEnd(Component unit) { return unit.GetComponent<Seeker>().lastPath.endPoint; }
@@ -160,6 +172,74 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void RobotDeathsReachTheResultAndAnArmysDeadLeaveItsSave()
+		{
+			UnitSettings e = null;
+			var s = BattleScene.Load(timeWave: 100, more: s =>
+			{
+				var army = new GameObject("Army_1").AddComponent<Armys>();
+				army.ID_Fract = 1;
+				var robot = BattleScene.UnitPrefab("Robot", s.Effect, type: UnitSettings.TypeUnits.Robot);
+				army.Unit = Enumerable.Range(0, 12).Select(i => new Armys.Units { PrefabUnits = robot, CountUnits = i == 9 ? 3 : 0 }).ToArray();
+				army.SpawnSolder = army.SpawnCar = army.SpawnTank = army.SpawnRobot = new[] { s.Side };
+				e = s.Unit("E", new Vector3(0, -15, 60), friendly: false, range: 0);
+				e.TypeUnit = UnitSettings.TypeUnits.Robot;
+			});
+			s.Frames(1);
+			var placed = s.Units.allUnitsListMy.Select(g => g.GetComponent<UnitSettings>()).ToArray();
+			Assert.True(placed[0].DamageUnit(1000, -1, NoShooter) && e.DamageUnit(1000, -1, NoShooter));
+			placed[1].DestroyUnit();
+			Assert.Equal(1, PlayerPrefs.GetInt("Army_ID1_U_ID9CountUnits"));
+			s.Wave.Resoult(1);
+			Assert.Equal(("1", "1"), (s.Wave.StatEnemy.Robot.displayedText, s.Wave.StatFriend.Robot.displayedText));
+		}
+
+		[Fact]
+		public void OnlyLearnedAbilitiesCanBeUsedAndAUseTurnsTheButtonsOff()
+		{
+			PlayerPrefs.SetInt("Abylity_0_Ability1", 1);
+			UnitSettings u = null;
+			var s = BattleScene.Load(timeWave: 100, more: s =>
+			{
+				u = s.Unit("U", Vector3.zero, range: 0);
+				u.ability = new GameObject("Ability1").AddComponent<tk2dButton>();
+				u.ability2 = new GameObject("Ability2").AddComponent<tk2dButton>();
+				(u.ability.targetObject, u.ability.messageName, u.ability.value_1) = (u.gameObject, "SetAbility", 1);
+				(u.ability2.targetObject, u.ability2.messageName, u.ability2.value_1) = (u.gameObject, "SetAbility", 2);
+				u.abilitySet = u.abilitySet2 = BattleScene.UnitPrefab("Ally", s.Effect);
+				s.Fraction.money = 200;
+			});
+			s.Frames(1);
+			u.ability2.SendMessage("OnMouseUp");
+			Assert.Equal(200f, s.Fraction.money);
+			u.ability.SendMessage("OnMouseUp");
+			Assert.Equal(150f, s.Fraction.money);
+			Assert.False(u.ability.enabled || u.ability2.enabled);
+		}
+
+		// J27
+		[Fact]
+		public void TheReinforcementWindowShowsThePriceItCharges()
+		{
+			StudyBattle sb = null;
+			var s = BattleScene.Load(timeWave: 100, more: s =>
+			{
+				var us = BattleScene.UnitPrefab("Trooper", s.Effect).GetComponent<UnitSettings>();
+				(us.Cost, us.Count, us.SIT, us.AIF) = (100, 2, us.GetComponent<ShotingInTarget>(), us.GetComponent<AIFollow>());
+				sb = Parts(new GameObject("SB"), "Button_Struct_Unit Button_Struct_BlockLevel Button_Struct_BlockMineral Button_Struct_BlockTech Button_Struct_BlockMoney Cost Name Count").AddComponent<StudyBattle>();
+				sb.US = us;
+				sb.WindowUnit = Parts(new GameObject("Window"), "Button_Struct_Unit Name Button_Buy_Update/Button_Struct_BlockMineral Button_Buy_Update/Button_Struct_BlockTech Button_Buy_Update/Button_Struct_BlockMoney "
+					+ "Button_Buy_Update/Cost Button_Buy_Update/State skills_unit_point/AtackRange skills_unit_point/Damage skills_unit_point/HP skills_unit_point/Speed skills_unit_point/TimeArrival skills_unit_point/Count").AddComponent<WindowsInfo>();
+				sb.WindowUnit.Ability = new GameObject[0];
+				sb.WindowUnit.ButtonBuy = sb.WindowUnit.gameObject.AddComponent<tk2dButton>();
+				s.Fraction.money = 100;
+			});
+			s.Frames(1);
+			Press(sb.gameObject, "PayUpdate");
+			Assert.Equal((0f, "100"), (s.Fraction.money, sb.WindowUnit.Data["ICost"].GetComponent<tk2dTextMesh>().displayedText));
+		}
+
+		[Fact]
 		public void DamageIsCutByArmourAndTheRicochetRollCanStopIt()
 		{
 			Random.InitState(3);
@@ -214,7 +294,6 @@ namespace Game.Tests
 				blast = go.AddComponent<BulletOskl>();
 				blast.RadOskl = BattleScene.Trigger(go, 0);
 				blast.Distance = 4;
-				s.Triggers.Add(go);
 				new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 				legs = target.gameObject.AddComponent<AIAnimation>();
 				legs.runAudio = target.gameObject.AddComponent<AudioSource>();
@@ -390,6 +469,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AUnitStillInsideTakesOverTheCaptureWhenTheInvaderDies()
+		{
+			NeutralBuildToWar mine = null; UnitSettings a = null, b = null;
+			var s = BattleScene.Load(timeWave: 100, more: s =>
+			{
+				mine = s.Neutral("Mine", new Vector3(0, -15, 0));
+				a = s.Unit("A", new Vector3(0, -15, 1), range: 0);
+				b = s.Unit("B", new Vector3(1, -15, 0), range: 0);
+			});
+			s.Frames(5);
+			Assert.Same(a.gameObject, mine.Invader);
+			a.DamageUnit(1000, -1, NoShooter);
+			s.Frames(5);
+			Assert.Same(b.gameObject, mine.Invader);
+		}
+
+		[Fact]
 		public void APlantTakenByTheOtherSideTurnsNeutralAndAUnitPostGivesAUnit()
 		{
 			PlantToUnit farm = null;
@@ -498,7 +594,6 @@ namespace Game.Tests
 				timer.AddComponent<TextMesh>();
 				timer.AddComponent<MeshRenderer>();
 				hangar = go.AddComponent<BuildCreateUnits>();
-				s.Triggers.Add(go);
 			});
 			var capture = s.Base.GetComponent<BaseBuildToEnemy>();
 			s.Frames(1);

@@ -318,6 +318,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFactionsTurnAddsItsIncomeAndTheFinancePanelShowsIt()
+		{
+			var map = new MapScene().Faction(1, f => f.ArmyFraction.Unit[0].CountUnits = 2)
+				.Land(1, 1, set: l => { l.capital = true; l.MoneyNalog = 55; l.army = 9; })
+				.Land(2, 1, set: l => { l.Base_energy_b = true; l.energy = 7; l.food = 3; }).Load();
+			var p = map.Player;
+			MapScene.Press(p, "capture_territory");
+			Assert.Equal((55f, 7f, 7, 500f), (p.money, p.energy, p.Army, map.Lands[2].Now_energy));
+			var panel = map.Panel.DWFinanceText;
+			Assert.Equal(("55", "+7", "7"), (panel.FinanceText_money.displayedText, panel.FinanceText_energy_plus.displayedText, panel.FinanceText_army.displayedText));
+		}
+
+		[Fact]
+		public void CaptureRollsEarnPointsAndAThresholdCrossedRaisesTheLevel()
+		{
+			var map = new MapScene().Faction(1, f => f.PointFraction = 3597).Faction(2).Land(1, 1, new[] { 2 }).Land(2, 2, new[] { 1 }).Load();
+			var p = map.Player;
+			p.remaining_attacks = 1;
+			map.Click(map.Lands[2]);
+			UnityEngine.Random.InitState(1);
+			MapScene.Press(p, "capture_this_territory"); // this roll fails: 2 points
+			Assert.Equal(3599, p.PointFraction);
+			MapScene.Press(p, "capture_this_territory");
+			Assert.Equal((2, 0, 3600), (p.LevelFraction, p.PointFraction, p.NextLevelPointFraction));
+			Assert.Equal(2, PlayerPrefs.GetInt("ST_ID1LevelFraction"));
+		}
+
+		[Fact]
 		public void LeavingTheMapSavesItAndItLoadsAgainTheSame()
 		{
 			var map = new MapScene();

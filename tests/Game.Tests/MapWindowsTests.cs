@@ -176,7 +176,7 @@ namespace Game.Tests
 		{
 			PlayerPrefs.SetString("SkipTutorial", "Skip");
 			PlayerPrefs.SetInt("ST_ID1LevelFraction", 2);
-			PlayerPrefs.SetFloat("ST_ID1money", 100);
+			PlayerPrefs.SetFloat("ST_ID1money", 300);
 			Armys army = null; Scrutinizing tank = null, car = null; ArmyUnit tower = null;
 			void Build() => Map(() =>
 			{
@@ -204,6 +204,8 @@ namespace Game.Tests
 			Assert.Equal("U0", panel.DWInfoUnitStruct.Name_Text.displayedText);
 			Click(panel.DWInfoUnitStruct.BuyUnit);
 			Assert.True(tank.ResearchStatus);
+			Assert.Equal(200f, player.money);
+			Assert.False(panel.DWInfoUnitStruct.BuyUnit.gameObject.activeSelf);
 			Assert.Equal(1, PlayerPrefs.GetInt("Structuring_0ARMY_ID1_ResearchStatus"));
 
 			PlayerPrefs.SetString("FirstStart", "false");

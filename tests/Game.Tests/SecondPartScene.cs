@@ -94,6 +94,7 @@ namespace Game.Tests
 		{
 			g.tag = tag;
 			g.AddComponent<BoxCollider>().size = new Vector3(4, 2, 4);
+			g.AddComponent<Rigidbody>();
 			var v = g.AddComponent<Vehicle>();
 			v.SelectedUnits = Make<MeshRenderer>("Selected", g.transform);
 			g.AddComponent<VehicleSelected>().vehicle = g;

@@ -268,13 +268,16 @@ namespace Game.Tests
 			Assert.Equal("00:00:00", Shown(panel, "timeString"));
 		}
 
-		// J35
-		static void Hit(LiveBuild target)
+		// J35: a shell with its collider and Rigidbody; set on a base, it hits it in the next frame.
+		static GunProjectile Shell(string name, Vector3 at)
 		{
-			var shell = new GameObject("Shell").AddComponent<GunProjectile>();
-			shell.SendMessage("OnCollisionEnter", new Collision(target.gameObject));
-			Host.Frame();
+			var shell = SecondPartScene.Make<GunProjectile>(name, null, at.x, at.y, at.z);
+			shell.gameObject.AddComponent<SphereCollider>();
+			shell.gameObject.AddComponent<Rigidbody>();
+			return shell;
 		}
+
+		static void Hit(LiveBuild target) { Shell("Shell", target.transform.position); Host.Frame(); }
 
 		[Fact]
 		public void AShellThatHitsABaseTakesFiveAndTheBarFollows()
@@ -284,7 +287,7 @@ namespace Game.Tests
 			var s = SecondPartScene.Load(b =>
 			{
 				red = b.Base("BaseRedBuild", 150, 250);
-				shell = SecondPartScene.Make<GunProjectile>("Shell", null, 150, 20, 250);
+				shell = Shell("Shell", new Vector3(150, 20, 250));
 				shell.explosion = Host.Prefab("Sparks", g =>
 				{
 					g.AddComponent<TimedObjectDestructor>().detachChildren = true;
@@ -298,7 +301,7 @@ namespace Game.Tests
 			Near(new Vector3(150, 35, 250), bar.transform.position);
 			Near(-s.main.transform.forward, bar.transform.forward);
 
-			shell.SendMessage("OnCollisionEnter", new Collision(red.gameObject, new ContactPoint(new Vector3(150, 10, 250), Vector3.up)));
+			shell.transform.position = new Vector3(150, 10.5f, 250);
 			Host.Frame();
 			Assert.Equal(4995, red.Live);
 			Assert.Equal(4995 / 5000f, bar.transform.localScale.x);
@@ -518,6 +521,9 @@ namespace Game.Tests
 				mine = b.Unit("my", 70, 90); enemy = b.Unit("enemy", 75, 95); other = b.Unit("enemy", 80, 95);
 				sensor = SecondPartScene.Make<TargetChange>("TargetChange", mine.transform);
 				enemySensor = SecondPartScene.Make<TargetChange>("TargetChange", enemy.transform);
+				var ring = sensor.gameObject.AddComponent<SphereCollider>();
+				ring.isTrigger = true; ring.radius = 10;
+				enemySensor.gameObject.AddComponent<SphereCollider>().radius = 5;
 				mine.AutoChangeTarget = enemy.AutoChangeTarget = true;
 				var animation = SecondPartScene.Make<Animation>("Soldier");
 				foreach (var clip in new[] { "Idle_1Stand", "Run_Idle_1N", "Run_Rifle_1N" }) animation.AddClip(new AnimationClip { name = clip }, clip);
@@ -534,13 +540,12 @@ namespace Game.Tests
 			Mouse(s.OnMain(60, 140));
 			Assert.Same(rally.gameObject, s.clicker.Tochka);
 
-			sensor.SendMessage("OnTriggerStay", enemy.collider);
-			sensor.SendMessage("OnTriggerStay", other.collider);
+			sensor.transform.localPosition = enemySensor.transform.localPosition = Vector3.zero;
+			Host.Frames(2);
 			Assert.Same(enemy.gameObject, mine.target);
-			enemySensor.SendMessage("OnCollisionStay", new Collision(mine.collider));
 			Assert.Same(mine.gameObject, enemy.target);
 			mine.AutoChangeTarget = false; mine.target = null;
-			sensor.SendMessage("OnTriggerStay", enemy.collider);
+			Host.Frame();
 			Assert.Null(mine.target);
 
 			var animation = soldier.animation;
