@@ -278,6 +278,7 @@ namespace Game.Tests
 			Assert.Equal(2, PlayerPrefs.GetInt("Structuring_7_ResearchCount"));
 			Assert.Equal("x2", Text(sb, "Count"));
 			Assert.Equal("Buy", sb.WindowUnit.Data["IState"].GetComponent<tk2dTextMesh>().displayedText);
+			Assert.Equal("100", sb.WindowUnit.Data["ICost"].GetComponent<tk2dTextMesh>().displayedText);
 
 			Press(sb, "CallReinforce");
 			Assert.True(sb.QuickButton.activeSelf);

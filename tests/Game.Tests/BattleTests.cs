@@ -35,17 +35,6 @@ namespace Game.Tests
 			return seen;
 		}
 
-		/// <summary>Gives root the children on the paths (each with a text mesh and a sprite), as the scene's menus hold them.</summary>
-		static GameObject Parts(GameObject root, string paths)
-		{
-			foreach (var path in paths.Split(' '))
-			{
-				var at = root.transform;
-				foreach (var name in path.Split('/')) at = at.Find(name) ?? BattleScene.Text(name, at.gameObject).gameObject.AddComponent<tk2dSprite>().transform;
-			}
-			return root;
-		}
-
 		static Vector3 PathEnd(Component unit) { return unit.GetComponent<Seeker>().lastPath.endPoint; }
 		static void Pin(Component unit) { unit.GetComponent<AIFollow>().moveSpeed = 0; }
 
@@ -215,28 +204,6 @@ namespace Game.Tests
 			u.ability.SendMessage("OnMouseUp");
 			Assert.Equal(150f, s.Fraction.money);
 			Assert.False(u.ability.enabled || u.ability2.enabled);
-		}
-
-		// J27
-		[Fact]
-		public void TheReinforcementWindowShowsThePriceItCharges()
-		{
-			StudyBattle sb = null;
-			var s = BattleScene.Load(timeWave: 100, more: s =>
-			{
-				var us = BattleScene.UnitPrefab("Trooper", s.Effect).GetComponent<UnitSettings>();
-				(us.Cost, us.Count, us.SIT, us.AIF) = (100, 2, us.GetComponent<ShotingInTarget>(), us.GetComponent<AIFollow>());
-				sb = Parts(new GameObject("SB"), "Button_Struct_Unit Button_Struct_BlockLevel Button_Struct_BlockMineral Button_Struct_BlockTech Button_Struct_BlockMoney Cost Name Count").AddComponent<StudyBattle>();
-				sb.US = us;
-				sb.WindowUnit = Parts(new GameObject("Window"), "Button_Struct_Unit Name Button_Buy_Update/Button_Struct_BlockMineral Button_Buy_Update/Button_Struct_BlockTech Button_Buy_Update/Button_Struct_BlockMoney "
-					+ "Button_Buy_Update/Cost Button_Buy_Update/State skills_unit_point/AtackRange skills_unit_point/Damage skills_unit_point/HP skills_unit_point/Speed skills_unit_point/TimeArrival skills_unit_point/Count").AddComponent<WindowsInfo>();
-				sb.WindowUnit.Ability = new GameObject[0];
-				sb.WindowUnit.ButtonBuy = sb.WindowUnit.gameObject.AddComponent<tk2dButton>();
-				s.Fraction.money = 100;
-			});
-			s.Frames(1);
-			Press(sb.gameObject, "PayUpdate");
-			Assert.Equal((0f, "100"), (s.Fraction.money, sb.WindowUnit.Data["ICost"].GetComponent<tk2dTextMesh>().displayedText));
 		}
 
 		[Fact]
