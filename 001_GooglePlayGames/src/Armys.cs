@@ -120,10 +120,10 @@ void SetUnitsInMap(int ID,bool frend){
 			
 			GameObject player;
 			// All four spawn arrays are indexed on every pass, so none of them may be empty.
-			GameObject SolderPos=SpawnSolder[Random.Range(0,SpawnSolder.Length-1)].gameObject;
-			GameObject CarPos=SpawnCar[Random.Range(0,SpawnCar.Length-1)].gameObject;
-			GameObject TankPos=SpawnTank[Random.Range(0,SpawnTank.Length-1)].gameObject;
-			GameObject RobotPos=SpawnRobot[Random.Range(0,SpawnRobot.Length-1)].gameObject;
+			GameObject SolderPos=SpawnSolder[Random.Range(0,SpawnSolder.Length)].gameObject;
+			GameObject CarPos=SpawnCar[Random.Range(0,SpawnCar.Length)].gameObject;
+			GameObject TankPos=SpawnTank[Random.Range(0,SpawnTank.Length)].gameObject;
+			GameObject RobotPos=SpawnRobot[Random.Range(0,SpawnRobot.Length)].gameObject;
 			
 			// The ID range picks the group: 0-2 soldier, 3-5 car, 6-8 tank, 9-11 robot.
 			if(ID>=0 && ID<=2){

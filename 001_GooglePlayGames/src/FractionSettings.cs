@@ -258,12 +258,10 @@ public class FractionSettings : MonoBehaviour
 		LevelFraction = PlayerPrefs.GetInt("ST_ID"+ ID.ToString() + "LevelFraction",LevelFraction);
 		PointFraction = PlayerPrefs.GetInt("ST_ID"+ ID.ToString() + "PointFraction",PointFraction);
 		NextLevelPointFraction =PlayerPrefs.GetInt("ST_ID"+ ID.ToString() + "NextLevelPointFraction",NextLevelPointFraction);
-		// These four reads have no default, so on a first run they load 0 and overwrite the
-		// inspector values.
-		count_attacks = PlayerPrefs.GetFloat("ST_ID"+ ID.ToString() + "count_attacks");
-		MAX_count_attacks = PlayerPrefs.GetFloat("ST_ID"+ ID.ToString() + "MAX_count_attacks");
-		Army = PlayerPrefs.GetInt("ST_ID"+ ID.ToString() + "Army");
-		remaining_attacks = PlayerPrefs.GetFloat("ST_ID"+ ID.ToString() + "remaining_attacks");
+		count_attacks = PlayerPrefs.GetFloat("ST_ID"+ ID.ToString() + "count_attacks",count_attacks);
+		MAX_count_attacks = PlayerPrefs.GetFloat("ST_ID"+ ID.ToString() + "MAX_count_attacks",MAX_count_attacks);
+		Army = PlayerPrefs.GetInt("ST_ID"+ ID.ToString() + "Army",Army);
+		remaining_attacks = PlayerPrefs.GetFloat("ST_ID"+ ID.ToString() + "remaining_attacks",remaining_attacks);
 		food=PlayerPrefs.GetFloat("ST_ID"+ ID.ToString() + "food",food);
 		energy = PlayerPrefs.GetFloat("ST_ID"+ ID.ToString() + "energy",energy);
 		mineral =PlayerPrefs.GetFloat("ST_ID"+ ID.ToString() + "mineral",mineral);
@@ -350,11 +348,12 @@ public class FractionSettings : MonoBehaviour
 			
 			LandPartSettings go_LPS = Camera.main.gameObject.GetComponent<SelectMapPart>().SelectedLandSettings;
 			
+			remaining_attacks-=1;
 			precent_atack(go_LPS);												
 	
-			// The roll is 0 to 999 against a 0 to 100 percentage. For example, 50 percent succeeds
-			// on 51 of 1000 rolls, about 5.1 percent.
-			if(UnityEngine.Random.Range(0,1000) <= precentWinMy)
+			// The roll is 0 to 99 against a 0 to 100 percentage. For example, 50 percent succeeds
+			// on 51 of 100 rolls.
+			if(UnityEngine.Random.Range(0,100) <= precentWinMy)
 			{	
 				// Ownership changes by reassigning Fract. The rescan below then moves the land
 				// into this faction's list.
@@ -748,12 +747,8 @@ public class FractionSettings : MonoBehaviour
 					{
 						if(_LandParts.Count >= StatusFractions[i].fract._LandParts.Count)
 						{ 
-							// The 5-move option sets the counter without setting this side's flag.
-							// The partner's flag is always set.
-							if(UnionMove==10)
-							{
-								StatusFractions[i].trade = true;	
-							}
+							remaining_attacks -= 1;
+							StatusFractions[i].trade = true;	
 						
 							StatusFractions[i].number_moves_trade = UnionMove;
 												
@@ -808,10 +803,8 @@ public class FractionSettings : MonoBehaviour
 					{
 						if(_LandParts.Count >= StatusFractions[i].fract._LandParts.Count)
 						{ 
-							if(UnionMove==10)
-							{
-								StatusFractions[i].union = true;	
-							}
+							remaining_attacks -= 1;
+							StatusFractions[i].union = true;	
 						
 							StatusFractions[i].number_moves_union = UnionMove;
 												

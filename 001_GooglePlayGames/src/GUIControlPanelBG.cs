@@ -28,9 +28,9 @@ public class GUIControlPanelBG : MonoBehaviour {
 			Joy1.SetActive(false);
 			Joy2.SetActive(false);
 			WindowsExit.SetActive(!WindowsExit.activeSelf);
-			// Play stays paused exactly while the exit window is open.
+			// Play stays paused exactly while the exit window is open; closing it re-shows the saved layout.
 			if(!WindowsExit.activeSelf)
-				Time.timeScale = 1;
+				SetJoy(PlayerPrefs.GetInt("JoisticContorl", 0));
 			else
 				Time.timeScale = 0;
 		}

@@ -36,10 +36,10 @@ public class GlobalMapControl : MonoBehaviour {
 			} else {
 				Application.LoadLevel ("Main");
 				PlayerFractions.SaveGame();
-			}
-			if(PlayerPrefs.GetString("SkipTutorial") != "Skip") {
-				PlayerPrefs.SetString("SkipTutorial", "Skip");
-				Application.LoadLevel("Main");
+				if(PlayerPrefs.GetString("SkipTutorial") != "Skip") {
+					PlayerPrefs.SetString("SkipTutorial", "Skip");
+					Application.LoadLevel("Main");
+				}
 			}
 		}
 	}

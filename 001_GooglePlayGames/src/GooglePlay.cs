@@ -18,6 +18,7 @@ public class GooglePlay : MonoBehaviour {
 
 	void Awake()
 	{
+		Load();
 	}
 
 	/// <summary>
@@ -58,7 +59,7 @@ public class GooglePlay : MonoBehaviour {
         // Activate the Google Play Games platform
         PlayGamesPlatform.Activate();
 
-        // Attempt to sign in
+        // Attempt to sign in; the scores are posted once signed in, by the callback or at once
         if(!Social.localUser.authenticated)
         Social.localUser.Authenticate((bool success) =>
         {
@@ -66,17 +67,14 @@ public class GooglePlay : MonoBehaviour {
 	        if (success)
 	        {
 	            Debug.Log("You've successfully logged in");
+	            PostLeaderBoard();
 	        }
 	        else
 	        {
 	            Debug.Log("Login failed for some reason");
 	        }
         });
-
-
-	        // The Authenticate callback only logs, so scores are posted here only if the user
-	        // counts as signed in when Start reaches this check.
-	        if(Social.localUser.authenticated) {
+        else {
 				PostLeaderBoard() ;
 			}
     }

@@ -104,11 +104,11 @@ public class LandPartSettings : MonoBehaviour
 			SumLevelUp ();
 		}
 		// Starting scene load with an active attack uses up one move of the countdown. That can
-		// finish the capture before the counter is ever shown.
+		// finish the capture, and then the counter stays hidden.
 		if(AtackEnemy == true)
 		{
 			NumberMovesDeliveryMinus();
-			OAtackCount.gameObject.SetActive(true);
+			OAtackCount.gameObject.SetActive(AtackEnemy);
 			TAtackCount.text = NumberMovesDelivery.ToString();
 			TAtackCount.Commit();
 		}else{			
@@ -337,8 +337,8 @@ public class LandPartSettings : MonoBehaviour
 				}
 			}
 			
-			// The attack ends here whatever the result, which cancels any attack restored above.
-			AtackEnemy = false;
+			// The attack ends here unless the player lost it, so an attack restored above goes on.
+			AtackEnemy = AtackEnemy && PlayerAtackStatus == "LostAtack";
 			if(PlayerAtackStatus == "WinAtack")
 			{
 				// On a win the player's faction (Fraction_1) becomes the owner and gets the
@@ -411,9 +411,8 @@ public class LandPartSettings : MonoBehaviour
 	//иконки зависимые от ресурса
 	private void SetIconsDependingResource()//внешний вид иконок
 	{
-		// Icons are created in order and each match replaces the reference, so the last match is
-		// the one kept. A capital that also has resources ends up showing its last resource icon,
-		// and the earlier instances stay in the scene.
+		// Icons are created in order and each match replaces the one before, so the last match is
+		// the one kept. A capital that also has resources ends up showing its last resource icon.
 		if (capital == false && Base_food_b == false && Base_energy_b == false && Base_mineral_b == false && Base_technology_b == false)
 		{
 			// Every icon is placed 0.1 closer on z so it draws in front of the region sprite.
@@ -425,23 +424,28 @@ public class LandPartSettings : MonoBehaviour
 		}
 		if (Base_food_b == true)
 		{
+			Destroy(IconThisResource);
 			IconThisResource = Instantiate(food_em, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.1f), Quaternion.identity) as GameObject;
 		}
 		if (Base_energy_b == true)
 		{
+			Destroy(IconThisResource);
 			IconThisResource = Instantiate(energy_em, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.1f), Quaternion.identity) as GameObject;
 		}
 		if (Base_mineral_b == true)
 		{
+			Destroy(IconThisResource);
 			IconThisResource = Instantiate(mineral_em, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.1f), Quaternion.identity) as GameObject;
 		}
 		if (Base_technology_b == true)
 		{
+			Destroy(IconThisResource);
 			IconThisResource = Instantiate(technology_em, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.1f), Quaternion.identity) as GameObject;
 		}
 		// A region with all four resources and no capital gets the rich icon instead.
 		if (capital == false && Base_food_b == true &&  Base_energy_b == true &&  Base_mineral_b == true && Base_technology_b == true)
 		{
+			Destroy(IconThisResource);
 			IconThisResource = Instantiate(rich_territory_em, new Vector3(transform.position.x, transform.position.y, transform.position.z-0.1f), Quaternion.identity) as GameObject;
 		}
 		// Territory levels 2 to 5 turn on the child objects "rang_1" to "rang_4" of the icon.

@@ -34,23 +34,25 @@ public class ManagerAtackBuildAI : MonoBehaviour {
 			foreach (GameObject Unit in UnitsAll.allUnitsListEnemy)
 				Unit.SendMessage("StartPathAI", BaseTrasnsform.position);
 		}
-		else if(UnitsAll.BuildNeutral.Count>0)
+		else if(UnitsAll.BuildNeutral.Count>0 && !obrabotka)
 			StartCoroutine("OtpravkaUnitNetral");
 	}
 	/// <summary>
 	/// Sends enemy units one at a time, LevelStrong seconds apart. Each goes to the nearest neutral
 	/// building other than the one the previous unit was sent to, so neighbours spread over
-	/// different targets.
+	/// different targets. obrabotka stays set while it runs, so no second one starts meanwhile.
 	/// </summary>
 	IEnumerator OtpravkaUnitNetral (){
+		obrabotka=true;
 		Debug.Log("NEUTRAL COUNT = "+UnitsAll.BuildNeutral.Count);
 		count=0;
 		if(UnitsAll.BuildNeutral.Count>0 && UnitsAll.allUnitsListEnemy.Count>0) {
 				dist = 10000;
-				// A copy: units are spawned and killed during the waits; the dead are skipped.
+				// A copy: units are spawned and killed during the waits; the dead are skipped, and so
+				// is every unit once no neutral building is left.
 				foreach (GameObject go in UnitsAll.allUnitsListEnemy.ToArray()) {
 					yield return new WaitForSeconds (LevelStrong);
-					if(!go) continue;
+					if(!go || UnitsAll.BuildNeutral.Count==0) continue;
 					dist = 10000;
 					foreach (GameObject GoBuild in UnitsAll.BuildNeutral) {
 						newDist = Vector3.Distance(go.transform.position, GoBuild.transform.position);
@@ -63,6 +65,7 @@ public class ManagerAtackBuildAI : MonoBehaviour {
 					go.SendMessage ("StartPathAI", lastObject.transform.position);
 				}
 			}
+		obrabotka=false;
 	}
 	void OtpravkaUnitRed () {
 

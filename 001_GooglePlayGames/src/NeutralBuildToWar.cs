@@ -144,6 +144,7 @@ public class NeutralBuildToWar : MonoBehaviour {
 		if(Invader == other.gameObject) {
 			Acq_Time_Text.color = Color.white;
 			Invader = null;
+			obj = null;
 			Acq_Time_Show = Acq_Time;
 			Acq_Time_Text.text = Acq_Time_Show.ToString();
 			Acq_Time_Text.Commit();

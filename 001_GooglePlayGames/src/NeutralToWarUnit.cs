@@ -94,6 +94,7 @@ public class NeutralToWarUnit : MonoBehaviour {
 		if(Invader == other.gameObject) {
 			Acq_Time_Text.color = Color.white;
 			Invader = null;
+			obj = null;
 			Acq_Time_Show = Acq_Time;
 			Acq_Time_Text.text = Acq_Time_Show.ToString();
 			Acq_Time_Text.Commit();

@@ -261,13 +261,11 @@ public class StudyBattle : MonoBehaviour {
                float x = 0;
                float z = 0;
                for (int i = 0; i <= US.Count - 1; i++) {
-                  // Upper bound 15 is exclusive, so Spawn must hold at least 15 points or this
-                  // index can be out of range.
-                  int IG = Random.Range(0,15);
+                  int IG = Random.Range(0,Spawn.Length);
                   if(Spawn.Length != 0){
                      x = this.Spawn[IG].gameObject.transform.position.x;
                      z = this.Spawn[IG].gameObject.transform.position.z;
-                  }else{
+                  }else if(SpawnOne != null){
                      x = this.SpawnOne.gameObject.transform.position.x;
                      z = this.SpawnOne.gameObject.transform.position.z;
                      // A single spawn point is used up by the first unit and hidden.
@@ -292,8 +290,7 @@ public class StudyBattle : MonoBehaviour {
                   }
                   
                   // Cleared inside the loop, so only the first unit of a squad gets SpawnOne as
-                  // spawn point, platform and parent; later units with no Spawn array would
-                  // dereference null above.
+                  // spawn point, platform and parent; later units with no Spawn array take its place.
                   SpawnOne = null;
                   
                   if(Application.systemLanguage.ToString() == "Russian"){

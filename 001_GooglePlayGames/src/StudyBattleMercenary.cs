@@ -93,9 +93,9 @@ public class StudyBattleMercenary : MonoBehaviour {
          float z = 0;
          for (int i = 0; i <= Count - 1; i++) {
             // x and z take separate random points, so a unit can appear at a mix of two points'
-            // coordinates; Spawn must hold at least 15 entries.
-            x = this.Spawn[Random.Range(0,15)].gameObject.transform.position.x;
-            z = this.Spawn[Random.Range(0,15)].gameObject.transform.position.z;
+            // coordinates.
+            x = this.Spawn[Random.Range(0,Spawn.Length)].gameObject.transform.position.x;
+            z = this.Spawn[Random.Range(0,Spawn.Length)].gameObject.transform.position.z;
             Unit = Instantiate(US.gameObject, new Vector3(x, -15, z), Quaternion.identity) as GameObject;
             Unit.GetComponent<UnitSettings>().FriendlyUnit = true;
             Unit.GetComponent<UnitSettings>().DestroyInfoToArmy = false;

@@ -430,7 +430,7 @@ public class UnitSettings : MonoBehaviour {
 
             // The die flag makes kill stats, effects and unregistration happen once even if hits
             // keep arriving.
-            if (HP < 0 && die == false)
+            if (HP <= 0 && die == false)
             {
                 
 
@@ -658,7 +658,7 @@ public class UnitSettings : MonoBehaviour {
                     fractInfo.SaveGame();
                 }
 
-                for (int i = 0; i <= abilityStudyC; i++)
+                for (int i = 0; i <= abilityStudyC2; i++)
                 {
                     GameObject abilityAll = (GameObject)Instantiate(abilitySet2, new Vector3(transform.position.x, -15, transform.position.z), Quaternion.identity);
 
@@ -689,7 +689,7 @@ public class UnitSettings : MonoBehaviour {
                     fractInfo.SaveGame();
                 }
 
-                for (int i = 0; i <= abilityStudyC; i++)
+                for (int i = 0; i <= abilityStudyC3; i++)
                 {
                     GameObject abilityAll = (GameObject)Instantiate(abilitySet3, new Vector3(transform.position.x, -15, transform.position.z), Quaternion.identity);
 

@@ -236,14 +236,16 @@ public GameObject EffectBuild;
 
 	}
 	/// <summary>
-	/// Both loaders mark the battle tutorial as skipped before leaving the scene.
+	/// Both loaders mark the battle tutorial as skipped and let time run again before leaving the scene.
 	/// </summary>
 	public void LoadMap(){
 		PlayerPrefs.SetString("SkipTutorialBattle", "Skip");
+		Time.timeScale=1;
 		Application.LoadLevel("MainMap5");
 	}
 	public void LoadMapMain(){
 		PlayerPrefs.SetString("SkipTutorialBattle", "Skip");
+		Time.timeScale=1;
 		Application.LoadLevel("Main");
 	}
 	/// <summary>

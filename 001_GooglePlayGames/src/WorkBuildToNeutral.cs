@@ -97,6 +97,7 @@ public class WorkBuildToNeutral : MonoBehaviour
                 obj = other.GetComponent<UnitSettings>();
                 Acq_Time_left = Time.time + Acq_Time;
                 Acq_Time_Show = Acq_Time;
+                PTU.enabled = false;
             }
         }
         // OnTriggerStay fires per collider each physics step, and TimeSecond limits the countdown

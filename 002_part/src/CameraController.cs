@@ -91,6 +91,7 @@ public class CameraController : MonoBehaviour
         if (Input.GetButtonDown("Fire1"))
         {
             mouseButton1DownPoint = Input.mousePosition;
+            mouseLeftDrag = false;
             RaycastHit hitInfo =  new RaycastHit();
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
@@ -126,8 +127,8 @@ public class CameraController : MonoBehaviour
             // and release counts as a box.
             if (mouseButton1DownPoint == mouseButton1UpPoint)
             {
-                // With nothing selected a click selects the object under the cursor; otherwise it
-                // moves the selection to the point of the last press that hit terrain.
+                // With nothing selected a click selects the object under the cursor; otherwise, when
+                // the press hit terrain, it moves the selection to that point.
                 if (unitManager.GetSelectedUnitsCount() == 0)
                 {
                     RaycastHit hitInfo =  new RaycastHit();
@@ -138,7 +139,7 @@ public class CameraController : MonoBehaviour
                         hitInfo.collider.gameObject.SendMessage("SetSelected");
                     }
                 }
-                else
+                else if (mouseLeftDrag)
                 {
                     MoveSelectedUnitsToPoint(mouseButton1DownTerrainHitPoint);
                 }
@@ -148,9 +149,9 @@ public class CameraController : MonoBehaviour
                 RaycastHit hitInfo =  new RaycastHit();
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
-                // The box ends only where the release ray hits the terrain layer; otherwise the
-                // selection stays as it was.
-                if (Physics.Raycast(ray, out hitInfo, raycastLength, terrainLayerMask))
+                // The box starts only on a press that hit terrain and ends only where the release ray
+                // hits the terrain layer; otherwise the selection stays as it was.
+                if (mouseLeftDrag && Physics.Raycast(ray, out hitInfo, raycastLength, terrainLayerMask))
                 {
                     print("Hit Terrain 2 " + hitInfo.point);
                     leftRectEnd = hitInfo.point;

@@ -54,7 +54,7 @@ public class GunProjectile : MonoBehaviour
             foreach (GameObject vehic_ in UnitManagerScript.allUnitsList)
             {
                 vehic = (GameObject) vehic_;
-                if (vehic)
+                if (vehic == collision.gameObject)
                 {
                     collisionVeh = (Vehicle) vehic.gameObject.GetComponent(typeof(Vehicle));
                 }

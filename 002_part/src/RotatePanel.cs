@@ -9,8 +9,8 @@ public class  RotatePanel : MonoBehaviour {
 		int angle = 90 ;
 	
 	    Quaternion _startRotation = transform.rotation;
-	    // 90 is written into the quaternion's raw y component, not as an Euler angle in degrees.
-	    _startRotation.y = angle ;
+	    // The turn about y is set to 90 degrees; the turns about x and z are kept.
+	    _startRotation = Quaternion.Euler(_startRotation.eulerAngles.x, angle, _startRotation.eulerAngles.z);
 	    transform.rotation = _startRotation;
 	}
 	// Use this for initialization

@@ -114,13 +114,13 @@ public class UnitSelection : MonoBehaviour
             if (Input.GetButtonUp("Fire1")) Mouse1Up(Input.mousePosition);
             if (Input.GetButton("Fire1")) Mouse1DownDrag(Input.mousePosition);
         }
+        else if (Input.GetButtonUp("Fire1")) mouseLeftDrag = false;
     }
 
     public virtual void Mouse1DownDrag(Vector2 screenPosition)
     {
-        // Compares distances from the screen origin, not the distance between the two points.
-        // Moving from (300,400) to (400,300) keeps magnitude 500 and starts no drag.
-        if (screenPosition.magnitude >= mouseButton1DownPoint.magnitude + 10 || screenPosition.magnitude <= mouseButton1DownPoint.magnitude - 10)
+        // A drag starts once the pointer is 10 pixels or more from the press point.
+        if (Vector2.Distance(screenPosition, mouseButton1DownPoint) >= 10)
         {
             mouseLeftDrag = true;
             mouseButton1UpPoint = screenPosition;

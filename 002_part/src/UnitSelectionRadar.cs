@@ -80,6 +80,7 @@ public class UnitSelectionRadar : MonoBehaviour
             if (Input.GetButtonUp("Fire1")) Mouse1Up(Input.mousePosition);
             if (Input.GetButton("Fire1")) Mouse1DownDrag(Input.mousePosition);
         }
+        else if (Input.GetButtonUp("Fire1")) mouseLeftDrag = false;
     }
 
     public virtual void Mouse1DownDrag(Vector2 screenPosition)

@@ -35,7 +35,7 @@ namespace Game.Tests
 			Assert.True(unit.transform.position == at && foe.transform.position == at + new Vector3(0, 0, 5));
 			Assert.True(unit.HP == 100 && foe.HP == 100);
 			Key(KeyCode.Escape);
-			Assert.False(Panel.WindowsExit.activeSelf);
+			Assert.True(!Panel.WindowsExit.activeSelf && Panel.Joy2.activeSelf);
 			Assert.Equal(1f, Time.timeScale);
 			Host.Frames(50);
 			Assert.True(unit.HP < 100);

@@ -257,10 +257,11 @@ namespace Game.Tests
 		public void BoughtReinforcementsArriveAfterTimeArrivalTicksOrAtOnceForMoney()
 		{
 			StudyBattle sb = null;
+			UnityEngine.Random.InitState(1);
 			var trooper = Unit("Trooper", u => { u.TimeArrival = 3; u.Count = 2; u.Cost = 100; });
 			Battle(() =>
 			{
-				sb = Menu("SB_Trooper", 7, trooper, Points(15, new Vector3(30, 0, 40)));
+				sb = Menu("SB_Trooper", 7, trooper, Points(2, new Vector3(30, 0, 40)));
 				var w = sb.WindowUnit = Make<WindowsInfo>("WindowUnit");
 				foreach (var p in new[] { "Button_Struct_Unit", "Name", "Button_Buy_Update/Button_Struct_BlockMineral", "Button_Buy_Update/Button_Struct_BlockTech",
 					"Button_Buy_Update/Button_Struct_BlockMoney", "Button_Buy_Update/Cost", "Button_Buy_Update/State", "skills_unit_point/AtackRange",
@@ -306,7 +307,7 @@ namespace Game.Tests
 		public void TurretSpotShowsItsMenusForAWhileAndABoughtTurretTakesTheSpot()
 		{
 			TurretBuyBattle spot = null; StudyBattle gun = null, cannon = null;
-			var turret = Unit("Turret", u => { u.TimeArrival = 1; u.Count = 1; });
+			var turret = Unit("Turret", u => { u.TimeArrival = 1; u.Count = 2; });
 			PlayerPrefs.SetInt("Structuring_3_ResearchCount", 1);
 			Battle(() =>
 			{
@@ -334,8 +335,9 @@ namespace Game.Tests
 			Assert.Null(cannon.SpawnOne);
 			Host.Frames(20, 1f);
 			Assert.True(gun.gameObject.activeSelf);
-			var placed = Units.allUnitsListMy.Single();
-			Assert.Equal(new Vector3(-8, -15, 9), placed.transform.position);
+			Assert.Equal(2, Units.allUnitsListMy.Count);
+			var placed = Units.allUnitsListMy[0];
+			Assert.Equal(new Vector3(-8, -15, 9), Units.allUnitsListMy[1].transform.position);
 			Assert.Equal("Platforms", placed.transform.parent.name);
 			Assert.Equal(spot.gameObject, placed.GetComponent<UnitSettings>().NeutralPlatformActivate);
 			Assert.False(spot.gameObject.activeSelf);
@@ -348,7 +350,7 @@ namespace Game.Tests
 			Battle(() =>
 			{
 				merc = Make<StudyBattleMercenary>("Mercenary");
-				merc.GUIPBG = Panel; merc.Spawn = Points(15, new Vector3(1, 0, 2)); merc.EffectBuild = Effect;
+				merc.GUIPBG = Panel; merc.Spawn = Points(2, new Vector3(1, 0, 2)); merc.EffectBuild = Effect;
 				merc.US1 = Unit("Merc1").GetComponent<UnitSettings>(); merc.Count1 = 1;
 				merc.US2 = Unit("Merc2").GetComponent<UnitSettings>(); merc.Count2 = 2;
 				merc.US3 = Unit("Merc3").GetComponent<UnitSettings>(); merc.Count3 = 3;

@@ -123,7 +123,7 @@ namespace Game.Tests
 			Assert.Equal(0f, Time.timeScale);
 
 			Press(s.Wave.gameObject, "LoadMap");
-			Assert.Equal("MainMap5", Application.loadedLevelName);
+			Assert.Equal(("MainMap5", 1f), (Application.loadedLevelName, Time.timeScale));
 			Assert.Equal("Skip", PlayerPrefs.GetString("SkipTutorialBattle"));
 			PlayerPrefs.DeleteAll();
 			Press(BattleScene.Load().Wave.gameObject, "LoadMapMain");
@@ -163,6 +163,7 @@ namespace Game.Tests
 		[Fact]
 		public void RobotDeathsReachTheResultAndAnArmysDeadLeaveItsSave()
 		{
+			Random.InitState(1);
 			UnitSettings e = null;
 			var s = BattleScene.Load(timeWave: 100, more: s =>
 			{
@@ -170,12 +171,14 @@ namespace Game.Tests
 				army.ID_Fract = 1;
 				var robot = BattleScene.UnitPrefab("Robot", s.Effect, type: UnitSettings.TypeUnits.Robot);
 				army.Unit = Enumerable.Range(0, 12).Select(i => new Armys.Units { PrefabUnits = robot, CountUnits = i == 9 ? 3 : 0 }).ToArray();
-				army.SpawnSolder = army.SpawnCar = army.SpawnTank = army.SpawnRobot = new[] { s.Side };
+				army.SpawnSolder = army.SpawnCar = army.SpawnTank = new[] { s.Side };
+				army.SpawnRobot = new[] { s.Side, new GameObject("Far") { transform = { position = new Vector3(500, 0, 0) } } };
 				e = s.Unit("E", new Vector3(0, -15, 60), friendly: false, range: 0);
 				e.TypeUnit = UnitSettings.TypeUnits.Robot;
 			});
 			s.Frames(1);
 			var placed = s.Units.allUnitsListMy.Select(g => g.GetComponent<UnitSettings>()).ToArray();
+			Assert.Contains(placed, u => u.transform.position.x > 400);
 			Assert.True(placed[0].DamageUnit(1000, -1, NoShooter) && e.DamageUnit(1000, -1, NoShooter));
 			placed[1].DestroyUnit();
 			Assert.Equal(1, PlayerPrefs.GetInt("Army_ID1_U_ID9CountUnits"));
@@ -396,6 +399,9 @@ namespace Game.Tests
 			s.Frames(80);
 			Assert.Equal(n1.transform.position, PathEnd(e1));
 			Assert.Equal(n2.transform.position, PathEnd(e2));
+			var paths = new HashSet<Pathfinding.Path>();
+			for (int i = 0; i < 150; i++, s.Frames(1)) paths.Add(e1.GetComponent<Seeker>().lastPath);
+			Assert.Equal(1 + 3, paths.Count); // its path, then one send a run: a run over both units takes a second
 		}
 
 		// J25
@@ -450,6 +456,19 @@ namespace Game.Tests
 			a.DamageUnit(1000, -1, NoShooter);
 			s.Frames(5);
 			Assert.Same(b.gameObject, mine.Invader);
+			Crate(mine);
+			b.transform.position = new Vector3(0, -15, -10);
+			s.Frames(320);
+			Assert.True(mine && mine.Acq_Time_Text.displayedText == "5");
+		}
+
+		/// <summary>An object with a body but off layer 9, left inside the building's trigger.</summary>
+		static void Crate(Component at)
+		{
+			var go = new GameObject("Crate");
+			go.transform.position = at.transform.position;
+			go.AddComponent<SphereCollider>();
+			go.AddComponent<Rigidbody>();
 		}
 
 		[Fact]
@@ -483,6 +502,11 @@ namespace Game.Tests
 			s.Frames(2);
 			Assert.False(guard.ZahvatBuild);
 			Assert.False(farm.enabled);
+			Crate(depot);
+			r.transform.position = new Vector3(20, -15, 40);
+			s.Frames(120);
+			Assert.True(depot && depot.Acq_Time_Text.displayedText == "2");
+			r.transform.position = depot.transform.position;
 			var seen = Until(s, () => !depot, label: depot.Acq_Time_Text);
 			Assert.Equal(new[] { "2", "1" }, seen.Distinct());
 			var unit = s.Units.allUnitsList.Select(g => g.GetComponent<UnitSettings>()).Single(u => u.name == "Recruit(Clone)");

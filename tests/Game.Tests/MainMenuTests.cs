@@ -128,6 +128,9 @@ namespace Game.Tests
 
 			play.WinnerCountInc();
 			Assert.Equal(5, PlayerPrefs.GetInt("WinnerCount"));
+			Host.LoadScene("Main", () => play = Make<GooglePlay>("GooglePlay"));
+			play.WinnerCountInc(); // a new session counts on from the save
+			Assert.Equal(6, PlayerPrefs.GetInt("WinnerCount"));
 			play.ShowLeaderBoard();
 			Assert.Contains(Debug.lines, l => l.Contains("YOUR_LEADERBOARD_ID_WINNER"));
 		}

@@ -106,12 +106,14 @@ namespace Game.Tests
 				.Land(2, 2)
 				.Land(3, 2, set: l => l.Base_food_b = l.Base_energy_b = l.Base_mineral_b = l.Base_technology_b = true)
 				.Land(4, 2, set: l => { l.AtackEnemy = true; l.FractAtack = map.Fractions[1]; })
+				.Land(5, 2, set: l => { l.AtackEnemy = true; l.FractAtack = map.Fractions[1]; l.NumberMovesDelivery = 1; })
 				.Load();
 			LandPartSettings player = map.Lands[1], plain = map.Lands[2], attacked = map.Lands[4];
 			Assert.Equal(30f, player.Now_Money);
 			Assert.Equal(plain.Base_food, plain.Now_food);
 			Assert.Equal("Icon_money(Clone)", plain.IconThisResource.name);
 			Assert.Equal("Icon_rich(Clone)", map.Lands[3].IconThisResource.name);
+			Assert.Null(GameObject.Find("Icon_food(Clone)"));
 			Assert.Equal(Color.red, player.GetComponent<tk2dSprite>().color);
 			Assert.Equal(MapScene.Colours[2], plain.GetComponent<tk2dSprite>().color);
 
@@ -119,6 +121,8 @@ namespace Game.Tests
 			Assert.Equal(2, attacked.NumberMovesDelivery);
 			Assert.True(attacked.OAtackCount.activeSelf);
 			Assert.Equal("2", attacked.TAtackCount.displayedText);
+			Assert.Same(map.Player, map.Lands[5].Fract);
+			Assert.False(map.Lands[5].OAtackCount.activeSelf);
 			Host.Frames(20);
 			var colour = attacked.GetComponent<tk2dSprite>().color;
 			Assert.NotEqual(MapScene.Colours[2], colour);
@@ -174,10 +178,9 @@ namespace Game.Tests
 			p.remaining_attacks = 3;
 			map.Panel.DialogCapture_Info.SetActive(true);
 			UnityEngine.Random.InitState(5);
-			int rolls = 0;
-			while (land.Fract != p && rolls++ < 500) MapScene.Press(p, "capture_this_territory");
-			Assert.InRange(rolls, 2, 499);
+			MapScene.Press(p, "capture_this_territory"); // the roll is 0 to 99 against the shown chance
 			Assert.Equal(96.875f, p.precentWinMy);
+			Assert.Equal("2", p.TextActionPoint.displayedText);
 			Assert.Contains(land, p._LandParts);
 			Assert.Equal(p.fraction_color, land.GetComponent<tk2dSprite>().color);
 			Assert.False(map.Panel.DialogCapture_Info.activeSelf);
@@ -280,21 +283,22 @@ namespace Game.Tests
 			MapScene.Press(p, "UnionsMove10");
 			Assert.Equal(0, p.StatusFractions[0].number_moves_union);
 
-			// Equal levels: 50 percent, doubled by the 5-move offer, so it always holds.
+			// Equal levels: 50 percent, doubled by the 5-move offer, so it always holds. Each deal takes a move.
 			MapScene.Press(p, "UnionsMove5");
-			Assert.True(ai.StatusFractions[0].union);
+			Assert.True(ai.StatusFractions[0].union && p.StatusFractions[0].union);
 			Assert.Equal(5, ai.StatusFractions[0].number_moves_union);
 			Assert.Equal(5, p.StatusFractions[0].number_moves_union);
 			Assert.True(talk.ButtonTradingFree.activeSelf);
+			MapScene.Press(p, "TradeMove5");
+			Assert.True(ai.StatusFractions[0].trade && p.StatusFractions[0].trade);
+			Assert.Equal(5, p.StatusFractions[0].number_moves_trade);
+			Assert.Equal(5, ai.StatusFractions[0].number_moves_trade);
 
 			p.money = 600;
 			UnityEngine.Random.InitState(3);
-			for (int i = 0; i < 100 && !p.StatusFractions[0].union; i++) MapScene.Press(p, "UnionsMove10");
-			Assert.Equal(10, ai.StatusFractions[0].number_moves_union);
-			MapScene.Press(p, "TradeMove5");
-			Assert.True(ai.StatusFractions[0].trade);
-			Assert.Equal(5, p.StatusFractions[0].number_moves_trade);
-			Assert.Equal(5, ai.StatusFractions[0].number_moves_trade);
+			for (int i = 0; i < 100 && p.StatusFractions[0].number_moves_trade == 5; i++) MapScene.Press(p, "TradeMove10");
+			Assert.Equal(10, ai.StatusFractions[0].number_moves_trade);
+			Assert.Equal(0f, p.remaining_attacks);
 		}
 
 		[Fact]
@@ -303,6 +307,8 @@ namespace Game.Tests
 			var map = new MapScene().Faction(1).Land(1, 1).Load();
 			var p = map.Player;
 			var unit = p.ArmyFraction_temp.Unit[4];
+			Assert.Equal(5, p.Army); // a first run keeps the scene's value
+			p.Army = 0;
 			MapScene.Press(p, "SetSolder1Info", 4);
 			Assert.True(map.Panel.DialogNotArmy.activeSelf);
 			Assert.Equal(0, unit.CountUnits);
@@ -335,9 +341,9 @@ namespace Game.Tests
 		{
 			var map = new MapScene().Faction(1, f => f.PointFraction = 3597).Faction(2).Land(1, 1, new[] { 2 }).Land(2, 2, new[] { 1 }).Load();
 			var p = map.Player;
-			p.remaining_attacks = 1;
+			p.remaining_attacks = 2;
 			map.Click(map.Lands[2]);
-			UnityEngine.Random.InitState(1);
+			UnityEngine.Random.InitState(2);
 			MapScene.Press(p, "capture_this_territory"); // this roll fails: 2 points
 			Assert.Equal(3599, p.PointFraction);
 			MapScene.Press(p, "capture_this_territory");
@@ -395,12 +401,14 @@ namespace Game.Tests
 			Assert.Equal("Neutral", PlayerPrefs.GetString("PlayerAtackStatus"));
 
 			money = map.Player.money;
-			map.Click(map.Lands[3]);
+			map.Lands[1].AtackEnemy = true; map.Lands[1].FractAtack = map.Fractions[2];
+			map.Click(map.Lands[1]);
 			MapScene.Press(map.Select, "AtackLand");
 			PlayerPrefs.SetString("PlayerAtackStatus", "LostAtack");
 			Application.LoadLevel(MapScene.Level);
 			Host.Frame();
-			Assert.Same(map.Fractions[2], map.Lands[3].Fract);
+			Assert.Same(map.Player, map.Lands[1].Fract);
+			Assert.True(map.Lands[1].AtackEnemy); // a lost defence leaves the attack going on
 			Assert.Equal(money, map.Player.money);
 			Assert.Equal(5, PlayerPrefs.GetInt("WinnerCount"));
 		}

@@ -27,13 +27,6 @@ namespace Game.Tests
 			Assert.True(Vector3.Distance(expected, actual) < within, "expected " + expected + ", got " + actual);
 		}
 
-		/// <summary>p moved by arc pixels along the circle round the screen's corner (its distance from the corner kept).</summary>
-		static Vector3 Around(Vector3 p, float arc)
-		{
-			double r = p.magnitude, a = Math.Atan2(p.y, p.x) - arc / r;
-			return new Vector3((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a)));
-		}
-
 		// J32: issue [C]'s box and ground click.
 		[Fact]
 		public void BoxSelectsMyUnitsInsideItAndAGroundClickMovesThemThroughClicker()
@@ -67,10 +60,13 @@ namespace Game.Tests
 			Vehicle a = null;
 			var s = SecondPartScene.Load(f => a = f.Unit("my", 70, 90));
 			Host.Frame();
+			// A box round a, both ends as far from the screen's corner
+			Drag(new Vector3(200, 300), new Vector3(300, 200));
+			Assert.True(a.isSelected);
 			var press = s.OnMain(100, 60);
-			Drag(press, Around(press, 40));
+			Drag(press, press + new Vector3(40, 0));
 			Assert.Equal(Vector3.zero, s.clicker.target.position);
-			Drag(press, Around(press, 30));
+			Drag(press, press + new Vector3(0, 30));
 			Near(new Vector3(100, -15, 60), s.clicker.target.position);
 
 			var onA = s.OnRadar(70, 90);
@@ -120,6 +116,9 @@ namespace Game.Tests
 			Assert.True(a.isSelected && !b.isSelected);
 			Drag(s.OnMain(30, 140), s.OnMain(30, 140) + new Vector3(1, 0));
 			Assert.False(a.isSelected);
+			// A press on a unit starts no box
+			Drag(s.OnMain(70, 90), s.OnMain(90, 80));
+			Assert.Equal(0, s.manager.GetSelectedUnitsCount());
 		}
 
 		// J33: issue [C]'s factory.
@@ -563,7 +562,7 @@ namespace Game.Tests
 			lines.SendMessage("OnPostRender");
 			Assert.Same(material, Test.lineMaterial);
 
-			Assert.NotEqual(Quaternion.identity, panel.transform.rotation);
+			Near(new Vector3(0, 90, 0), panel.transform.eulerAngles);
 		}
 	}
 }
