@@ -461,19 +461,19 @@ public class FractionSettings : MonoBehaviour
 		}
 	}
 	
-	public void precent_union(FractionSettings go_LPS)
+	public void precent_union(FractionSettings other)
 	{
 		precentWinMy = 0;
 		precentWinVrag = 0;
 		
-		if(go_LPS.LevelFraction > LevelFraction)
+		if(other.LevelFraction > LevelFraction)
 		{
-			precentWinVrag = 100-((((float)LevelFraction)/((float)go_LPS.LevelFraction)/2)*100); 
+			precentWinVrag = 100-((((float)LevelFraction)/((float)other.LevelFraction)/2)*100); 
 			precentWinMy = 100 - precentWinVrag;
 		}
 		else
 		{
-			precentWinMy = 100-((((float)go_LPS.LevelFraction)/((float)LevelFraction)/2)*100); 
+			precentWinMy = 100-((((float)other.LevelFraction)/((float)LevelFraction)/2)*100); 
 			precentWinVrag = 100 - precentWinMy;				
 		}
 	}
@@ -855,9 +855,9 @@ public class FractionSettings : MonoBehaviour
 		GUIControlPanel.Open_TalkFract(this, true, shop_button);
 	}
 	
-	public void SetPoints(int type)
+	public void SetPoints(int point)
 	{
-		PointFraction += type;
+		PointFraction += point;
 		LevelChecking();
 		SaveGame();
 	}
