@@ -300,7 +300,6 @@ public class FractionSettings : MonoBehaviour
 	
 	public void SearchLandParts() // Сбор всех территорий
 	{
-	int s = 0;
 		army_plus = 0;
 		// The list is rebuilt from the global map every call, so membership always follows each
 		// land's current Fract.ID.
@@ -312,7 +311,6 @@ public class FractionSettings : MonoBehaviour
 			{
 				_LandParts.Add(VP);								
 				army_plus += Mathf.RoundToInt(VP.army);
-				s++;
 			}
 		}
 		
@@ -836,8 +834,7 @@ public class FractionSettings : MonoBehaviour
 	
 	private void SetFractDialog()
 	{
-		bool shop_button;
-		shop_button = true;
+		bool shop_button = true;
 		
 		for(int i =0;i <= StatusFractions.Length-1;i++)
 		{
