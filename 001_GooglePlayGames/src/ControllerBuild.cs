@@ -436,19 +436,19 @@ public class ControllerBuild : MonoBehaviour {
                     case "Unit":
                         // The unit is spawned below ground, at y = -15 under CreatePoint.
                         // Ownership is copied from the building.
-                        GameObject _Tower = Instantiate(Armys[Armys_ID].Unit[Unit_ID].PrefabUnits, new Vector3(CreatePoint.transform.position.x, -15, CreatePoint.transform.position.z), Quaternion.identity) as GameObject;
+                        GameObject unit = Instantiate(Armys[Armys_ID].Unit[Unit_ID].PrefabUnits, new Vector3(CreatePoint.transform.position.x, -15, CreatePoint.transform.position.z), Quaternion.identity) as GameObject;
 
                         if (proprietresses == "Friend")
                         {
-                            _Tower.GetComponent<UnitSettings>().FriendlyUnit = true;
+                            unit.GetComponent<UnitSettings>().FriendlyUnit = true;
                         }
                         else
                         {
-                            _Tower.GetComponent<UnitSettings>().FriendlyUnit = false;
+                            unit.GetComponent<UnitSettings>().FriendlyUnit = false;
                         }
-                        _Tower.GetComponent<UnitSettings>().ArmyToUnit = Armys[Armys_ID];
-                        _Tower.GetComponent<UnitSettings>().ID = Unit_ID;
-                        _Tower.GetComponent<UnitSettings>().DestroyInfoToArmy = true;
+                        unit.GetComponent<UnitSettings>().ArmyToUnit = Armys[Armys_ID];
+                        unit.GetComponent<UnitSettings>().ID = Unit_ID;
+                        unit.GetComponent<UnitSettings>().DestroyInfoToArmy = true;
                         // The army's unit count and its save are updated for both owners.
                         Armys[Armys_ID].Unit[Unit_ID].CountUnits++;
                         Armys[Armys_ID].SaveGame();
