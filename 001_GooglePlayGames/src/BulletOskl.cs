@@ -13,12 +13,12 @@ public class BulletOskl : MonoBehaviour {
         RadOskl.radius = Distance;
     }
 
-    void OnTriggerStay(Collider go)
+    void OnTriggerStay(Collider other)
     {
         // Layer 9 holds units. Damage is applied on every physics step that a unit stays inside.
-        if (go.gameObject.layer == 9 && go != null)
+        if (other.gameObject.layer == 9 && other != null)
         {
-            go.GetComponent<UnitSettings>().DamageUnit(Damage,0,new Vector3(-1000,-1000,-1000));
+            other.GetComponent<UnitSettings>().DamageUnit(Damage,0,new Vector3(-1000,-1000,-1000));
         }
     }
 }
