@@ -14,30 +14,30 @@ public class EnemyAbility : MonoBehaviour {
 
     void OnTriggerExit (Collider other) 
     {
-        int i = UnityEngine.Random.Range(0, 100);
-        // i is fixed at 11, so the 30 check always passes.
-        i = 11;
-        if (other.gameObject.layer == 9 && other.gameObject.tag == "enemy" && i < 30 && have == false)
+        int chance = UnityEngine.Random.Range(0, 100);
+        // chance is fixed at 11, so the 30 check always passes.
+        chance = 11;
+        if (other.gameObject.layer == 9 && other.gameObject.tag == "enemy" && chance < 30 && have == false)
         {
             have = true;
-            // Random.Range with ints excludes the upper bound, so w is 0 to 99. Values 31 to 99,
+            // Random.Range with ints excludes the upper bound, so roll is 0 to 99. Values 31 to 99,
             // or too low a faction level, grant nothing.
-            int w = UnityEngine.Random.Range(0, 100);
-            if (w >= 00 && w <= 10)
+            int roll = UnityEngine.Random.Range(0, 100);
+            if (roll >= 00 && roll <= 10)
             {
                 if (fractLevel > 3)
                 {
                     other.gameObject.SendMessage("SetAbility", 1);
                 }
             }
-            if (w >= 11 && w <= 20)
+            if (roll >= 11 && roll <= 20)
             {
                 if (fractLevel > 5)
                 {
                     other.gameObject.SendMessage("SetAbility", 2);
                 }
             }
-            if (w >= 21 && w <= 30)
+            if (roll >= 21 && roll <= 30)
             {
                 if (fractLevel > 10)
                 {
