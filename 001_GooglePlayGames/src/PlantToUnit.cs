@@ -242,7 +242,7 @@ public class PlantToUnit : MonoBehaviour {
                         CreateUnit.GetComponent<UnitSettings>().DestroyInfoToArmy = false;
                         break;
                 }
-                Acq_Time_Show = Acq_Time_Show = Acq_Time;
+                Acq_Time_Show = Acq_Time;
                 // Hangars subtract too, so they run out the same way mines do.
                 ResourceCountNow -= ResourceAmount;
                 SetResource();

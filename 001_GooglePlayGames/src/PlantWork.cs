@@ -193,7 +193,7 @@ public class PlantWork : MonoBehaviour {
                     CreateUnit.GetComponent<UnitSettings>().DestroyInfoToArmy = false;
                     break;
             }
-            Acq_Time_Show = Acq_Time_Show = Acq_Time;
+            Acq_Time_Show = Acq_Time;
         }
     }
 
