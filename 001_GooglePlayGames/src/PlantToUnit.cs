@@ -162,7 +162,7 @@ public class PlantToUnit : MonoBehaviour {
             if (Time.time > TimeSecond)
             {
                 if (Rot != null)
-                    Rot.Speed = (int)(((4 - boost * 3.5f)) * 10);
+                    Rot.Speed = (int)((4 - boost * 3.5f) * 10);
 
                 // The text is written before the decrement, so it shows Acq_Time down to 0.
                 Acq_Time_Text.text = Acq_Time_Show.ToString();

@@ -153,7 +153,7 @@ public class PlantWork : MonoBehaviour {
         if (Time.time > TimeSecond)
         {
             // Rot is required here, since it is used without a check.
-            Rot.Speed = (int)(((4 - boost * 3.5f)) * 10);
+            Rot.Speed = (int)((4 - boost * 3.5f) * 10);
 
             Acq_Time_Text.text = Acq_Time_Show.ToString();
             Acq_Time_Text.Commit();
