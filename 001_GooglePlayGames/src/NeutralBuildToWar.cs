@@ -190,18 +190,18 @@ public class NeutralBuildToWar : MonoBehaviour {
 				TutorialMine=false;
 			}
 			Instantiate(EffectBuild, new Vector3(transform.position.x, -10, transform.position.z), Quaternion.identity);
-			GameObject temp = Instantiate(NeutralToWar, new Vector3(transform.position.x , -15 , transform.position.z), Quaternion.identity) as GameObject;
-			temp.GetComponent<PlantToUnit>().BuildFriend = obj.FriendlyUnit;
-			temp.GetComponent<PlantToUnit>().ResourceCountWas = ResourceCountWas;
-			temp.GetComponent<PlantToUnit>().ResourceCountNow = ResourceCountNow;
-			temp.GetComponent<PlantToUnit>().ID_Build = ID_Build;
-			temp.GetComponent<PlantToUnit>().ResourceCountWas = ResourceCountWas;
-			temp.GetComponent<PlantToUnit>().ResourceCountNow = ResourceCountNow;
+			GameObject plant = Instantiate(NeutralToWar, new Vector3(transform.position.x , -15 , transform.position.z), Quaternion.identity) as GameObject;
+			plant.GetComponent<PlantToUnit>().BuildFriend = obj.FriendlyUnit;
+			plant.GetComponent<PlantToUnit>().ResourceCountWas = ResourceCountWas;
+			plant.GetComponent<PlantToUnit>().ResourceCountNow = ResourceCountNow;
+			plant.GetComponent<PlantToUnit>().ID_Build = ID_Build;
+			plant.GetComponent<PlantToUnit>().ResourceCountWas = ResourceCountWas;
+			plant.GetComponent<PlantToUnit>().ResourceCountNow = ResourceCountNow;
 			// Only the owner's plane stays active on the new plant.
 			if(obj.FriendlyUnit==true)
-				temp.GetComponent<PlantToUnit>().PlaneEnemy.SetActive(false);
+				plant.GetComponent<PlantToUnit>().PlaneEnemy.SetActive(false);
 			else
-				temp.GetComponent<PlantToUnit>().PlaneMy.SetActive(false);
+				plant.GetComponent<PlantToUnit>().PlaneMy.SetActive(false);
 			// Removed from the neutral list before Destroy, so the AI loop does not pick this
 			// building again.
 			UnitsAll.DelBuildNeutral(this.gameObject);

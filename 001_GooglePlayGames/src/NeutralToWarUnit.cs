@@ -127,10 +127,10 @@ public class NeutralToWarUnit : MonoBehaviour {
 			DestroyBuild = true;
 			Invader = null;
 			Instantiate(EffectBuild, new Vector3(transform.position.x, -10, transform.position.z), Quaternion.identity);
-			GameObject temp = Instantiate(NeutralToWar, new Vector3(transform.position.x , -15 , transform.position.z), Quaternion.identity) as GameObject;
+			GameObject unit = Instantiate(NeutralToWar, new Vector3(transform.position.x , -15 , transform.position.z), Quaternion.identity) as GameObject;
 			// The new unit takes the capturer's side.
-			temp.GetComponent<UnitSettings>().FriendlyUnit = obj.FriendlyUnit;
-			temp.GetComponent<UnitSettings>().DestroyInfoToArmy = false; //себя не убивать из информации захваченый юнит
+			unit.GetComponent<UnitSettings>().FriendlyUnit = obj.FriendlyUnit;
+			unit.GetComponent<UnitSettings>().DestroyInfoToArmy = false; //себя не убивать из информации захваченый юнит
 			UnitsAll.DelBuildNeutral(this.gameObject);
 			Destroy(this.gameObject);
 		}
