@@ -228,18 +228,18 @@ public class PlantToUnit : MonoBehaviour {
                         }
                         break;
                     case "HangarUnit":
-                        GameObject CreateUnit;
+                        GameObject unit;
                         if (BuildFriend)
                         { 
-                            CreateUnit = Instantiate(UnitBuild, new Vector3(CreatePoint.transform.position.x, -15, CreatePoint.transform.position.z), Quaternion.identity) as GameObject;
+                            unit = Instantiate(UnitBuild, new Vector3(CreatePoint.transform.position.x, -15, CreatePoint.transform.position.z), Quaternion.identity) as GameObject;
                         }
                         else
                         {
-                            CreateUnit = Instantiate(UnitBuildEnemy, new Vector3(CreatePoint.transform.position.x, -15, CreatePoint.transform.position.z), Quaternion.identity) as GameObject;
+                            unit = Instantiate(UnitBuildEnemy, new Vector3(CreatePoint.transform.position.x, -15, CreatePoint.transform.position.z), Quaternion.identity) as GameObject;
                         }
                         // The spawned unit takes this building's side.
-                        CreateUnit.GetComponent<UnitSettings>().FriendlyUnit = BuildFriend;
-                        CreateUnit.GetComponent<UnitSettings>().DestroyInfoToArmy = false;
+                        unit.GetComponent<UnitSettings>().FriendlyUnit = BuildFriend;
+                        unit.GetComponent<UnitSettings>().DestroyInfoToArmy = false;
                         break;
                 }
                 Acq_Time_Show = Acq_Time;

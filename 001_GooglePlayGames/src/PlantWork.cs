@@ -188,9 +188,9 @@ public class PlantWork : MonoBehaviour {
                 case "HangarUnit":
                     Instantiate(EffectBuild, new Vector3(transform.position.x, 10, transform.position.z), Quaternion.identity);
                     // Both sides spawn from UnitBuild. FriendlyUnit alone sets the side.
-                    GameObject CreateUnit = Instantiate(UnitBuild, new Vector3(CreatePoint.transform.position.x, -15, CreatePoint.transform.position.z), Quaternion.identity) as GameObject;
-                    CreateUnit.GetComponent<UnitSettings>().FriendlyUnit = BuildFriend;
-                    CreateUnit.GetComponent<UnitSettings>().DestroyInfoToArmy = false;
+                    GameObject unit = Instantiate(UnitBuild, new Vector3(CreatePoint.transform.position.x, -15, CreatePoint.transform.position.z), Quaternion.identity) as GameObject;
+                    unit.GetComponent<UnitSettings>().FriendlyUnit = BuildFriend;
+                    unit.GetComponent<UnitSettings>().DestroyInfoToArmy = false;
                     break;
             }
             Acq_Time_Show = Acq_Time;
