@@ -79,12 +79,12 @@ public class UnitSettings : MonoBehaviour {
         if (ability2 != null) ability2.enabled = abilityStudy2;
         if (ability3 != null) ability3.enabled = abilityStudy3;
 
-        ThisVehicle = (Vehicle)GetComponent<Vehicle>();
-		UnitManagerScript = (UnitManager)GameObject.Find("UnitManager").GetComponent<UnitManager>();
-		SIT = (ShotingInTarget)GetComponent<ShotingInTarget>();
-		AIF = (AIFollow)GetComponent<AIFollow>();
+        ThisVehicle = GetComponent<Vehicle>();
+		UnitManagerScript = GameObject.Find("UnitManager").GetComponent<UnitManager>();
+		SIT = GetComponent<ShotingInTarget>();
+		AIF = GetComponent<AIFollow>();
 
-		AC = (AnimationControler)GetComponent<AnimationControler>();
+		AC = GetComponent<AnimationControler>();
 		// StartHP must be captured before any damage so the health bar and the 70% smoke threshold
 		// scale against full health.
 		StartHP = HP;
@@ -109,8 +109,8 @@ public class UnitSettings : MonoBehaviour {
 		}else{
 			ThisVehicle.SelectedUnits.enabled = false;
 		}
-		ST = (SetTarget)GameObject.Find("Manager").GetComponent<SetTarget>();
-		Seek = (Seeker)GetComponent<Seeker>();
+		ST = GameObject.Find("Manager").GetComponent<SetTarget>();
+		Seek = GetComponent<Seeker>();
 
 		// Registration happens last, after every component reference is cached, so the manager
 		// never sees a half-set-up unit.
@@ -625,7 +625,7 @@ public class UnitSettings : MonoBehaviour {
                 for (int i = 0; i <= abilityStudyC; i++)
                 {
 
-                    GameObject abilityAll = (GameObject)Instantiate((GameObject)abilitySet,new Vector3(transform.position.x,-15, transform.position.z), Quaternion.identity);
+                    GameObject abilityAll = (GameObject)Instantiate(abilitySet,new Vector3(transform.position.x,-15, transform.position.z), Quaternion.identity);
 
                     abilityAll.GetComponent<UnitSettings>().FriendlyUnit = FriendlyUnit;
                     // Spawned reinforcements are marked so their removal is not reported to the
