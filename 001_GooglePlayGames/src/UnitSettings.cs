@@ -494,7 +494,7 @@ public class UnitSettings : MonoBehaviour {
 
 
                 die = true;
-                GameObject instanceShot = Instantiate(DamageEffect, transform.position, Quaternion.Euler(270, 155, 0)) as GameObject;
+                Instantiate(DamageEffect, transform.position, Quaternion.Euler(270, 155, 0));
 
                 // A unit standing in for a neutral platform re-enables it instead of leaving
                 // wreckage.
@@ -506,7 +506,7 @@ public class UnitSettings : MonoBehaviour {
                 {
                     if (DamageEffectDecol.Length != 0)
                     {
-                        instanceShot = Instantiate(DamageEffectDecol[UnityEngine.Random.Range(0, DamageEffectDecol.Length)], new Vector3(transform.position.x, -16, transform.position.z), Quaternion.Euler(0, UnityEngine.Random.Range(0, 360), 0)) as GameObject;
+                        Instantiate(DamageEffectDecol[UnityEngine.Random.Range(0, DamageEffectDecol.Length)], new Vector3(transform.position.x, -16, transform.position.z), Quaternion.Euler(0, UnityEngine.Random.Range(0, 360), 0));
                     }
                 }
 
