@@ -16,7 +16,7 @@ public class UpdateStructAll : MonoBehaviour {
 
 	void Start () {
 
-        GUIControlPanel = (GUIControlPanel)GameObject.Find("GUIControlPanel").GetComponent<GUIControlPanel>();
+        GUIControlPanel = GameObject.Find("GUIControlPanel").GetComponent<GUIControlPanel>();
 		
         // Refresh runs before the panels are hidden; each listed element must be assigned or
         // UpdateStart throws.
