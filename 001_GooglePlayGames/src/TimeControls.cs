@@ -40,7 +40,7 @@ public class TimeControls : MonoBehaviour {
     {
         // Zoom is added to orthographicSize, so a positive step zooms out and a negative one zooms
         // in.
-        MC.orthographicSize = MC.orthographicSize += zoom;
+        MC.orthographicSize += zoom;
 
         // Keeps orthographicSize within 25 to 80; for example 78 + 5 becomes 80.
         if (MC.orthographicSize < 25) MC.orthographicSize = 25;
