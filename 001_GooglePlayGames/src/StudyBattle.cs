@@ -261,10 +261,10 @@ public class StudyBattle : MonoBehaviour {
                float x = 0;
                float z = 0;
                for (int i = 0; i <= US.Count - 1; i++) {
-                  int IG = Random.Range(0,Spawn.Length);
+                  int spawnIndex = Random.Range(0,Spawn.Length);
                   if(Spawn.Length != 0){
-                     x = this.Spawn[IG].gameObject.transform.position.x;
-                     z = this.Spawn[IG].gameObject.transform.position.z;
+                     x = this.Spawn[spawnIndex].gameObject.transform.position.x;
+                     z = this.Spawn[spawnIndex].gameObject.transform.position.z;
                   }else if(SpawnOne != null){
                      x = this.SpawnOne.gameObject.transform.position.x;
                      z = this.SpawnOne.gameObject.transform.position.z;
@@ -277,7 +277,7 @@ public class StudyBattle : MonoBehaviour {
                   Unit.GetComponent<UnitSettings>().DestroyInfoToArmy = false;
                   
                   if(Spawn.Length != 0){
-                     Unit.GetComponent<UnitSettings>().SpawnPoint = this.Spawn[IG].gameObject;
+                     Unit.GetComponent<UnitSettings>().SpawnPoint = this.Spawn[spawnIndex].gameObject;
                   }else if(SpawnOne != null){
                      Unit.GetComponent<UnitSettings>().SpawnPoint = this.SpawnOne.gameObject;
                   }
