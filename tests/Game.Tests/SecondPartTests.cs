@@ -27,7 +27,7 @@ namespace Game.Tests
 			Assert.True(Vector3.Distance(expected, actual) < within, "expected " + expected + ", got " + actual);
 		}
 
-		// J32: issue [C]'s box and ground click.
+		// J32: the box and the ground click.
 		[Fact]
 		public void BoxSelectsMyUnitsInsideItAndAGroundClickMovesThemThroughClicker()
 		{
@@ -121,7 +121,7 @@ namespace Game.Tests
 			Assert.Equal(0, s.manager.GetSelectedUnitsCount());
 		}
 
-		// J33: issue [C]'s factory.
+		// J33: the factory.
 		[Fact]
 		public void FactoryTimerReachingZeroSpawnsItsUnitAndRestarts()
 		{
