@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -66,8 +65,8 @@ public class UnitSelection : MonoBehaviour
     {
         radar = (Camera) GameObject.FindGameObjectWithTag("Radar").camera;
         MCamera = Camera.mainCamera;
-        Debug.Log(RuntimeServices.op_Addition("TERRAIN = ", terrainLayerMask));
-        Debug.Log(RuntimeServices.op_Addition("NONE TERRAIN = ", nonTerrainLayerMask));
+        Debug.Log("TERRAIN = " + terrainLayerMask);
+        Debug.Log("NONE TERRAIN = " + nonTerrainLayerMask);
         // Space left beside and above the radar. With an 800x600 screen and a 300x300 radar, width
         // = 500 and height = 300, so Groundrect = (500, 450, 500, 600).
         width = (float) Screen.width - radar.pixelWidth;

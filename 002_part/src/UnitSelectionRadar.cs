@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -49,8 +48,8 @@ public class UnitSelectionRadar : MonoBehaviour
 
     public virtual void Awake()
     {
-        Debug.Log(RuntimeServices.op_Addition("TERRAIN = ", terrainLayerMask));
-        Debug.Log(RuntimeServices.op_Addition("NONE TERRAIN = ", nonTerrainLayerMask));
+        Debug.Log("TERRAIN = " + terrainLayerMask);
+        Debug.Log("NONE TERRAIN = " + nonTerrainLayerMask);
     }
 
     public virtual void OnGUI()
@@ -130,7 +129,7 @@ public class UnitSelectionRadar : MonoBehaviour
             Ray ray = camera.ScreenPointToRay(mouseButton1DownPoint);
             if (Physics.Raycast(ray, out hit, raycastLength, nonTerrainLayerMask) && hit.collider.gameObject.tag == "my" && hit.collider.gameObject.name != "TargetChange")
             {
-                print(RuntimeServices.op_Addition("Hit something: ", hit.collider.tag));
+                print("Hit something: " + hit.collider.tag);
                 if (!((Vehicle) hit.collider.gameObject.GetComponent(typeof(Vehicle))).isSelected)
                 {
                     hit.collider.gameObject.SendMessage("SetSelected");
@@ -142,7 +141,7 @@ public class UnitSelectionRadar : MonoBehaviour
     public virtual bool IsInRange(Vector2 v1, Vector2 v2)
     {
         float distance = Vector2.Distance(v1, v2);
-        print(RuntimeServices.op_Addition("Left click release button distance: ", distance));
+        print("Left click release button distance: " + distance);
         // Needs an object named "GUI Text" with a GUIText in the scene. Every range check
         // overwrites that text with the distance.
         GameObject.Find("GUI Text").guiText.text = distance.ToString();
