@@ -22,38 +22,34 @@ public class CameraMovement : MonoBehaviour
     {
         // Reaching a bound pushes the camera 10 units back inside rather than holding it on the
         // edge.
-        if ((float) this.transform.position.x <= mouseMoveXMin)
+        if (this.transform.position.x <= mouseMoveXMin)
         {   
-            float num = (float) (mouseMoveXMin + 10);
             Vector3 position = this.transform.position;
-            position.x = num;
+            position.x = mouseMoveXMin + 10;
             this.transform.position = position;
         }
 
         // Tests run in order, so this one sees the position already changed by the minimum test
         // above.
-        if ((float) this.transform.position.x >= mouseMoveXMax)
+        if (this.transform.position.x >= mouseMoveXMax)
         {   
-            float num2 = (float) (mouseMoveXMax - 10);
-            Vector3 position2 = this.transform.position;
-            position2.x = num2;
-            this.transform.position = position2;
+            Vector3 position = this.transform.position;
+            position.x = mouseMoveXMax - 10;
+            this.transform.position = position;
         }
 
-        if ((float)this.transform.position.z <= mouseMoveZMin)
+        if (this.transform.position.z <= mouseMoveZMin)
         {   
-            float num3 = (float)(mouseMoveZMin + 10);
-            Vector3 position3 = this.transform.position;
-            position3.z = num3;
-            this.transform.position = position3;
+            Vector3 position = this.transform.position;
+            position.z = mouseMoveZMin + 10;
+            this.transform.position = position;
         }
 
-        if ((float) this.transform.position.z >= mouseMoveZMax)
+        if (this.transform.position.z >= mouseMoveZMax)
         {   
-            float num4 = (float) (mouseMoveZMax - 10);
-            Vector3 position4 = this.transform.position;
-            position4.z = num4;
-            this.transform.position = position4;
+            Vector3 position = this.transform.position;
+            position.z = mouseMoveZMax - 10;
+            this.transform.position = position;
         }
     }
 
