@@ -51,7 +51,7 @@ public class CameraController : MonoBehaviour
     {
         // Start runs after every Awake, so an object named "UnitManager" with that component must
         // exist by then.
-        unitManager = (UnitManager) UnityEngine.GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
+        unitManager = (UnitManager) GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
     }
 
     public virtual void Awake()
@@ -61,28 +61,28 @@ public class CameraController : MonoBehaviour
     public virtual void FixedUpdate()
     {
         float horizontal;
-        float num;
+        float vertical;
         Vector3 mousePosition;
 
         mousePosition = Input.mousePosition;
-        num = (float) 0;
-        horizontal = (float) 0;
+        vertical = 0f;
+        horizontal = 0f;
         // Later tests overwrite earlier ones, so if zones overlap the right or top edge wins.
         if (mousePosition.x <= sensitivity)
         {
-            horizontal = -1f * speed;
+            horizontal = -speed;
         }
         if (mousePosition.x >= Screen.width - sensitivity)
         {
-            horizontal = 1f * speed;
+            horizontal = speed;
         }
         if (mousePosition.y <= sensitivity)
         {
-            num = 1f * speed;
+            vertical = speed;
         }
         if (mousePosition.y >= Screen.height - sensitivity)
         {
-            num = -1f * speed;
+            vertical = -speed;
         }
     }
 
@@ -192,17 +192,16 @@ public class CameraController : MonoBehaviour
             // drag 200 px right moves 200/40 = 5 units every frame while held.
             Vector2 mouseDragDistance = mouseButton2DownPoint - (Vector2) Input.mousePosition;
             mouseDragDistance = mouseDragDistance / 40;
-            moveDirection = new Vector3(-mouseDragDistance.x, (float) 0, -mouseDragDistance.y);
+            moveDirection = new Vector3(-mouseDragDistance.x, 0f, -mouseDragDistance.y);
             
             base.transform.Translate(moveDirection);
             
-            float num = 1f;
-            moveDirection = moveDirection * num;
+            moveDirection = moveDirection * 1f;
             
-            CharacterController component = (CharacterController) base.GetComponent(typeof(CharacterController));
+            CharacterController controller = (CharacterController) base.GetComponent(typeof(CharacterController));
             // Move adds the same offset again, scaled by frame time, on top of the Translate
             // above.
-            component.Move(moveDirection * Time.deltaTime);
+            controller.Move(moveDirection * Time.deltaTime);
         }
 
         float scrollSens = 150f;
@@ -230,7 +229,7 @@ public class CameraController : MonoBehaviour
 
     public virtual void SelectUnitsInArea(Vector3 p1, Vector3 p2)
     {
-        UnityEngine.MonoBehaviour.print("SelectUnitsInArea...");
+        print("SelectUnitsInArea...");
         unitManager.SelectUnitsInArea(p1, p2);
     }
 
