@@ -26,7 +26,7 @@ public class FPSWalker : MonoBehaviour
         // changes y.
         if (grounded)
         {
-            moveDirection = new Vector3(Input.GetAxis("Horizontal"), (float) 0, Input.GetAxis("Vertical"));
+            moveDirection = new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
             moveDirection = base.transform.TransformDirection(moveDirection);
             moveDirection = moveDirection * speed;
             if (Input.GetButton("Jump"))
@@ -37,10 +37,10 @@ public class FPSWalker : MonoBehaviour
         // Gravity applies every step, even grounded, so Move keeps touching the floor; a 0.02 s
         // step removes 0.4 from y.
         moveDirection.y = moveDirection.y - (gravity * Time.deltaTime);
-        CharacterController component = (CharacterController) base.GetComponent(typeof(CharacterController));
-        CollisionFlags flags = component.Move(moveDirection * Time.deltaTime);
+        CharacterController controller = (CharacterController) base.GetComponent(typeof(CharacterController));
+        CollisionFlags flags = controller.Move(moveDirection * Time.deltaTime);
         // Read on the next step to decide whether input and jumping apply.
-        grounded = !((flags & CollisionFlags.Below) == 0);
+        grounded = (flags & CollisionFlags.Below) != 0;
     }
 
     public virtual void Main()
