@@ -10,7 +10,7 @@ public class DestroyPoint : MonoBehaviour
     /// </summary>
     public virtual void Awake()
     {
-        UnityEngine.Object.Destroy(gameObject, 1f);
+        Destroy(gameObject, 1f);
     }
 
     public virtual void Main()

@@ -21,7 +21,7 @@ public class Explosion : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        UnityEngine.Object.Destroy(gameObject, explosionTime);
+        Destroy(gameObject, explosionTime);
         audio.pitch = 1f + UnityEngine.Random.Range(-audioPitchRange, audioPitchRange);
         audio.Play();
     }

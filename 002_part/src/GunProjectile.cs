@@ -61,8 +61,8 @@ public class GunProjectile : MonoBehaviour
         }
         // An explosion spawns at the first contact point, and the projectile is removed on any
         // collision.
-        if (explosion) UnityEngine.Object.Instantiate(explosion, collision.contacts[0].point, Quaternion.identity);
-        UnityEngine.Object.Destroy(gameObject);
+        if (explosion) Instantiate(explosion, collision.contacts[0].point, Quaternion.identity);
+        Destroy(gameObject);
     }
 
     public virtual void bah(Collision collision)
@@ -86,7 +86,7 @@ public class GunProjectile : MonoBehaviour
     {
         // Detached children are left in the scene instead of being destroyed with the projectile.
         if (detachChildren) transform.DetachChildren();
-        UnityEngine.Object.DestroyObject(gameObject);
+        DestroyObject(gameObject);
     }
 
     public virtual void Main()

@@ -34,7 +34,7 @@ public class LiveBuild : MonoBehaviour
 
     public virtual void Start()
     {
-        healthBar = (GameObject) UnityEngine.Object.Instantiate(healthBarPrefab, transform.position, Quaternion.identity);
+        healthBar = (GameObject) Instantiate(healthBarPrefab, transform.position, Quaternion.identity);
         // Parented so the bar follows the base, then raised 30 units above it.
         healthBar.transform.parent = gameObject.transform;
         float height = healthBar.transform.position.y + 30;
@@ -70,7 +70,7 @@ public class LiveBuild : MonoBehaviour
                 Camera.mainCamera.transform.position = ref_position2;
             }
             Fire.SetActive(true);
-            UnityEngine.Object.Instantiate(explosion, transform.position, Quaternion.identity);
+            Instantiate(explosion, transform.position, Quaternion.identity);
             // Loss is shown for the red base and win otherwise after 3 seconds. Scene 0 reloads 2
             // seconds later.
             yield return new WaitForSeconds(3);

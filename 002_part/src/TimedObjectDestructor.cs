@@ -24,7 +24,7 @@ public class TimedObjectDestructor : MonoBehaviour
         {
             base.transform.DetachChildren();
         }
-        UnityEngine.Object.DestroyObject(base.gameObject);
+        DestroyObject(base.gameObject);
     }
 
     public virtual void Main()

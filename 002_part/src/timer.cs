@@ -15,7 +15,7 @@ public class timer : MonoBehaviour {
 	//time left of a countdown, or time run of a stopwatch
 	float curTime;
 	//gets alarmDone when a countdown ends
-	UnityEngine.Object callback;
+	Object callback;
 	bool alarmSent;
 
 	public void Awake (){
@@ -52,7 +52,7 @@ public class timer : MonoBehaviour {
 	/// <summary>
 	/// obj (a GameObject or a component) is sent "alarmDone" when a countdown ends.
 	/// </summary>
-	public void SetCallback (UnityEngine.Object obj){
+	public void SetCallback (Object obj){
 		callback = obj;
 	}
 
