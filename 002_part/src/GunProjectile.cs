@@ -49,10 +49,8 @@ public class GunProjectile : MonoBehaviour
         else 
             if (whoShoot)
         {
-            GameObject vehic;
-            foreach (GameObject vehic_ in UnitManagerScript.allUnitsList)
+            foreach (GameObject vehic in UnitManagerScript.allUnitsList)
             {
-                vehic = (GameObject) vehic_;
                 if (vehic == collision.gameObject)
                 {
                     collisionVeh = (Vehicle) vehic.gameObject.GetComponent(typeof(Vehicle));
