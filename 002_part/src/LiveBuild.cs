@@ -37,10 +37,9 @@ public class LiveBuild : MonoBehaviour
         healthBar = (GameObject) Instantiate(healthBarPrefab, transform.position, Quaternion.identity);
         // Parented so the bar follows the base, then raised 30 units above it.
         healthBar.transform.parent = gameObject.transform;
-        float height = healthBar.transform.position.y + 30;
-        Vector3 ref_pos = healthBar.transform.position;
-        ref_pos.y = height;
-        healthBar.transform.position = ref_pos;
+        Vector3 position = healthBar.transform.position;
+        position.y = healthBar.transform.position.y + 30;
+        healthBar.transform.position = position;
         ((HealthBar) healthBar.GetComponent(typeof(HealthBar))).SetHealthEnabled(true);
     }
 
@@ -49,10 +48,9 @@ public class LiveBuild : MonoBehaviour
         Live -= minus;
         // Bar width tracks health: Live 4000 gives scale 0.8. It goes negative once Live drops
         // below 0.
-        float newx = Live / 5000f;
-        Vector3 ref_localScale = healthBar.transform.localScale;
-        ref_localScale.x = newx;
-        healthBar.transform.localScale = ref_localScale;
+        Vector3 scale = healthBar.transform.localScale;
+        scale.x = Live / 5000f;
+        healthBar.transform.localScale = scale;
         // Triggers only below zero, so exactly 0 does not count. Once Fire is active, further hits
         // never restart the sequence.
         if (Live < 0 && !Fire.activeSelf)
@@ -60,14 +58,12 @@ public class LiveBuild : MonoBehaviour
             // When the red base falls, the camera moves over it in x and z and keeps its height.
             if (tag == "BaseRedBuild")
             {
-                float ref_x = transform.position.x;
-                Vector3 ref_position = Camera.mainCamera.transform.position;
-                ref_position.x = ref_x;
-                Camera.mainCamera.transform.position = ref_position;
-                float ref_z = transform.position.z;
-                Vector3 ref_position2 = Camera.mainCamera.transform.position;
-                ref_position2.z = ref_z;
-                Camera.mainCamera.transform.position = ref_position2;
+                Vector3 cameraPosition = Camera.mainCamera.transform.position;
+                cameraPosition.x = transform.position.x;
+                Camera.mainCamera.transform.position = cameraPosition;
+                cameraPosition = Camera.mainCamera.transform.position;
+                cameraPosition.z = transform.position.z;
+                Camera.mainCamera.transform.position = cameraPosition;
             }
             Fire.SetActive(true);
             Instantiate(explosion, transform.position, Quaternion.identity);
