@@ -22,12 +22,8 @@ public class TrigerStayRadar : UnityEngine.MonoBehaviour
 
     public virtual void OnDrawGizmos()
     {
-        #pragma warning disable 219
         UnityEngine.Gizmos.color = UnityEngine.Color.white;
-        #pragma warning restore 219
-        #pragma warning disable 219
         UnityEngine.Gizmos.DrawWireSphere(transform.position, distanceToTarget);
-        #pragma warning restore 219
     }
 
     public virtual void Awake()
@@ -50,32 +46,20 @@ public class TrigerStayRadar : UnityEngine.MonoBehaviour
 
     public virtual System.Collections.IEnumerator UnitsDist()
     {
-        #pragma warning disable 219
         ColiderMy = 0;
-        #pragma warning restore 219
-        #pragma warning disable 219
         ColiderEnemy = 0;
-        #pragma warning restore 219
         foreach (UnityEngine.GameObject go in UnitManagerScript.allUnitsList)
         {
-            #pragma warning disable 219
             // A unit counts as near while its distance is under distanceToTarget + 10, so with the
             // default 40 the capture zone reaches 50 units, wider than the 40 drawn by the gizmo.
             if (go.tag == "enemy" && !(UnityEngine.Vector3.Distance(transform.position, go.transform.position) >= distanceToTarget + 10))
             {
-                #pragma warning disable 219
                 ColiderEnemy++;
-                #pragma warning restore 219
             }
-            #pragma warning restore 219
-            #pragma warning disable 219
             if (go.tag == "my" && !(UnityEngine.Vector3.Distance(transform.position, go.transform.position) >= distanceToTarget + 10))
             {
-                #pragma warning disable 219
                 ColiderMy++;
-                #pragma warning restore 219
             }
-            #pragma warning restore 219
         }
 
         yield return new UnityEngine.WaitForSeconds(3);
@@ -119,14 +103,10 @@ public class TrigerStayRadar : UnityEngine.MonoBehaviour
         if (ColiderMy > ColiderEnemy)
             ZahvatZdanie(1);
 
-        #pragma warning disable 219
         if (ColiderMy < ColiderEnemy)
         {
-            #pragma warning disable 219
             ZahvatZdanie(2);
-            #pragma warning restore 219
         }
-        #pragma warning restore 219
     }
 
     /// <summary>
@@ -139,12 +119,10 @@ public class TrigerStayRadar : UnityEngine.MonoBehaviour
         {
             ((UnityEngine.MeshRenderer)FlagO.GetComponent(typeof(UnityEngine.MeshRenderer))).renderer.material = Flag[Pobeditel];
             ((UnityEngine.MeshRenderer)GranicaO.GetComponent(typeof(UnityEngine.MeshRenderer))).renderer.material = Granica[Pobeditel];
-                #pragma warning disable 219
                 if (Pobeditel == 1)
                 {
                 ((UnityEngine.Camera)(UnityEngine.GameObject.FindGameObjectWithTag("Radar").GetComponent(typeof(UnityEngine.Camera)))).camera.cullingMask = 29952;//Слои источника камеры
                 }
-                #pragma warning restore 219
                 else
                 {
                 ((UnityEngine.Camera)(UnityEngine.GameObject.FindGameObjectWithTag("Radar").GetComponent(typeof(UnityEngine.Camera)))).camera.cullingMask = 24832;//Слои источника камеры

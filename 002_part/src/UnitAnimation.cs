@@ -29,19 +29,13 @@ public class UnitAnimation : UnityEngine.MonoBehaviour
 
     public virtual void AnimationRun()
     {
-        #pragma warning disable 219
         // The idle clip is stopped first, so the isPlaying check below lets the run clip start at
         // once.
         if (animation.IsPlaying("Idle_1Stand"))
         {
-            #pragma warning disable 219
             animation.Stop();
-            #pragma warning restore 219
-            #pragma warning disable 219
             UnityEngine.Debug.Log("Anim");
-            #pragma warning restore 219
         }
-        #pragma warning restore 219
 
         if (!animation.isPlaying)
             animation.Play("Run_Idle_1N");

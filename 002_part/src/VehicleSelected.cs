@@ -7,13 +7,9 @@ public class VehicleSelected : UnityEngine.MonoBehaviour
 
     public virtual void SetSelected()
     {
-        #pragma warning disable 219
         // vehicle must be assigned in the inspector, or the name lookup here fails.
-        UnityEngine.MonoBehaviour.print(("I got selected... " + vehicle.name));
-        #pragma warning restore 219
-        #pragma warning disable 219
+        print("I got selected... " + vehicle.name);
         UnityEngine.GameObject go = UnityEngine.GameObject.Find("UnitManager");
-        #pragma warning restore 219
         // Requires an object named "UnitManager" in the scene to receive the added unit.
         go.SendMessage("AddSelectedUnit", vehicle);
     }

@@ -111,9 +111,7 @@ public class controller : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void alarmDone()
     {
-        #pragma warning disable 219
         UnityEngine.Debug.Log("ALARM! ALARM! ALARM!");
-        #pragma warning restore 219
     }
 
     public virtual void Main()
