@@ -53,13 +53,12 @@ public class ControlUnitsMassiv : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        bool value = true;
         GameObject.Find("GUITower").guiText.text = TowerCount.ToString();
         Vector3 point = Input.mousePosition;
         // Flipped to GUI coordinates to match Towerrect.
         point.y = Screen.height - point.y;
         // Red while a build is pending, cyan otherwise.
-        if (TowerBuild == value) TexMaterial.SetColor("_EmisColor", Color.red);
+        if (TowerBuild) TexMaterial.SetColor("_EmisColor", Color.red);
     else TexMaterial.SetColor("_EmisColor", Color.cyan);
         if (Towerrect.Contains(point) && Input.GetMouseButton(0) && TowerCount > 0)
         {
