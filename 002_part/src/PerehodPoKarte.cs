@@ -15,7 +15,7 @@ public class  PerehodPoKarte : MonoBehaviour {
 	
 	// Use this for initialization 
 	public void  Start (){
-		radar =(Camera) GameObject.FindGameObjectWithTag("Radar").camera;
+		radar = GameObject.FindGameObjectWithTag("Radar").camera;
 		
 	}
 

@@ -63,7 +63,7 @@ public class UnitSelection : MonoBehaviour
 
     public virtual void Awake()
     {
-        radar = (Camera) GameObject.FindGameObjectWithTag("Radar").camera;
+        radar = GameObject.FindGameObjectWithTag("Radar").camera;
         MCamera = Camera.mainCamera;
         Debug.Log("TERRAIN = " + terrainLayerMask);
         Debug.Log("NONE TERRAIN = " + nonTerrainLayerMask);
@@ -123,7 +123,7 @@ public class UnitSelection : MonoBehaviour
         {
             mouseLeftDrag = true;
             mouseButton1UpPoint = screenPosition;
-            RaycastHit hit = default(RaycastHit);
+            RaycastHit hit;
             Ray ray = Camera.main.ScreenPointToRay(screenPosition);
             // Only terrain hits update the far corner. The selection is rebuilt every drag frame
             // by clearing the list and selecting the area again.
@@ -139,7 +139,7 @@ public class UnitSelection : MonoBehaviour
     public virtual void Mouse1Down(Vector2 screenPosition)
     {
         mouseButton1DownPoint = screenPosition;
-        RaycastHit hit = default(RaycastHit);
+        RaycastHit hit;
         Ray ray = Camera.main.ScreenPointToRay(mouseButton1DownPoint);
         // Unmasked ray, so the start corner can lie on a unit. On a miss, the start point and move
         // target keep their previous values.
@@ -154,7 +154,7 @@ public class UnitSelection : MonoBehaviour
     public virtual void Mouse1Up(Vector2 screenPosition)
     {
         mouseButton1UpPoint = screenPosition;
-        RaycastHit hit = default(RaycastHit);
+        RaycastHit hit;
         mouseLeftDrag = false;
         if (IsInRange(mouseButton1DownPoint, mouseButton1UpPoint))
         {
@@ -187,7 +187,7 @@ public class UnitSelection : MonoBehaviour
     public virtual void Mouse2Up(Vector2 screenPosition)
     {
         Ray ray = Camera.main.ScreenPointToRay(screenPosition);
-        RaycastHit hit = default(RaycastHit);
+        RaycastHit hit;
         if (Physics.Raycast(ray, out hit, raycastLength, nonTerrainLayerMask)) UnitManager.GetInstance().SetTarget(hit.collider.gameObject);
     }
 

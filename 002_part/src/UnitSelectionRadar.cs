@@ -66,7 +66,7 @@ public class UnitSelectionRadar : MonoBehaviour
 
     public virtual void Start()
     {
-        radar = (Camera) GameObject.FindGameObjectWithTag("Radar").camera;
+        radar = GameObject.FindGameObjectWithTag("Radar").camera;
     }
 
     public virtual void Update()
@@ -89,7 +89,7 @@ public class UnitSelectionRadar : MonoBehaviour
         {
             mouseLeftDrag = true;
             mouseButton1UpPoint = screenPosition;
-            RaycastHit hit = default(RaycastHit);
+            RaycastHit hit;
             Ray ray = camera.ScreenPointToRay(screenPosition);
             if (Physics.Raycast(ray, out hit, raycastLength, terrainLayerMask))
             {
@@ -103,7 +103,7 @@ public class UnitSelectionRadar : MonoBehaviour
     public virtual void Mouse1Down(Vector2 screenPosition)
     {
         mouseButton1DownPoint = screenPosition;
-        RaycastHit hit = default(RaycastHit);
+        RaycastHit hit;
         Ray ray = camera.ScreenPointToRay(mouseButton1DownPoint);
         if (Physics.Raycast(ray, out hit, raycastLength))
         {
@@ -120,7 +120,7 @@ public class UnitSelectionRadar : MonoBehaviour
     public virtual void Mouse1Up(Vector2 screenPosition)
     {
         mouseButton1UpPoint = screenPosition;
-        RaycastHit hit = default(RaycastHit);
+        RaycastHit hit;
         mouseLeftDrag = false;
         // Unlike the main view, a click here never issues a move order. It only selects a unit
         // when nothing is selected.
@@ -151,7 +151,7 @@ public class UnitSelectionRadar : MonoBehaviour
     public virtual void Mouse2Up(Vector2 screenPosition)
     {
         Ray ray = camera.ScreenPointToRay(screenPosition);
-        RaycastHit hit = default(RaycastHit);
+        RaycastHit hit;
         if (Physics.Raycast(ray, out hit, raycastLength, nonTerrainLayerMask)) UnitManager.GetInstance().SetTarget(hit.collider.gameObject);
     }
 
